@@ -1,0 +1,27 @@
+using UnityEngine;
+
+public class IsInCamera : MonoBehaviour 
+{
+	public bool isRendering = false;
+	
+	private float lastTime = 0;
+	private float curtTime = 0;
+	
+	void Start () 
+	{
+	
+	}
+	
+	void Update () 
+	{
+		// OnWillRenderObject runs only while some camera renders this object, so an unchanged
+		// timestamp means it was not drawn since the last Update.
+		isRendering = (curtTime != lastTime )? true : false;
+		lastTime = curtTime;
+	}
+	
+	void OnWillRenderObject() 
+	{
+		curtTime = Time.time;
+	}
+}
