@@ -20,12 +20,11 @@ public class Coins : MonoBehaviour {
 	{
 		addtext.Text = "+"+count;
 		addtext.transform.localPosition = new Vector3 (-0.253f, 0, -0.16f);
-		// Color takes values from 0 to 1, so 255 is far out of range.
-		addtext.FontColorBottom = new Color (255, 255, 0, 255);
-		addtext.FontColorTop = new Color (255, 255, 0, 255);
+		addtext.FontColorBottom = new Color (1, 1, 0, 1);
+		addtext.FontColorTop = new Color (1, 1, 0, 1);
 		HOTween.To (addtext.transform, 0.5f, new TweenParms ().Prop ("localPosition", new Vector3 (-0.253f, 0.16f, -0.16f)));
-		HOTween.To (addtext, 0.5f, new TweenParms ().Prop ("FontColorTop", new Color (255, 255, 0, 0)));
-		HOTween.To (addtext, 0.5f, new TweenParms ().Prop ("FontColorBottom", new Color (255, 255, 0, 0)));
+		HOTween.To (addtext, 0.5f, new TweenParms ().Prop ("FontColorTop", new Color (1, 1, 0, 0)));
+		HOTween.To (addtext, 0.5f, new TweenParms ().Prop ("FontColorBottom", new Color (1, 1, 0, 0)));
 	}
 	
 	void Update ()

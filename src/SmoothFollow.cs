@@ -46,6 +46,7 @@ public class SmoothFollow : MonoBehaviour
 	
 	public void SetBlur ()
 	{
+		((BlurEffect)cameraBlur).enabled = true;
 	}
 	
 	public void SetNoBlur ()
