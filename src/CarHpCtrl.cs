@@ -8,7 +8,6 @@ public class CarHpCtrl : MonoBehaviour {
 	public Transform bar;
 
 	public void SetHp(float fraction){
-		// Kept within 0..1, so an overkill hit doesn't flip the bar.
-		bar.localScale = new Vector3(Mathf.Clamp01(fraction), bar.localScale.y, bar.localScale.z);
+		bar.localScale = new Vector3(fraction, bar.localScale.y, bar.localScale.z);
 	}
 }

@@ -128,7 +128,7 @@ namespace UnityEngine
 			foreach (Component c in go.components) c.destroyed = true;
 			go.transform.SetParentRaw(null);
 			objects.Remove(go);
-			invokes.RemoveAll(p => ((Component)p.target).gameObject == go);
+			invokes.RemoveAll(p => ReferenceEquals(((Component)p.target).gameObject, go));
 		}
 
 		internal static void Load(string name, bool additive)
@@ -165,11 +165,10 @@ namespace UnityEngine
 			{
 				copy = CopyTree(source, null, map, pairs);
 				foreach (var pair in pairs) CopyFields(pair.Key, pair.Value, pair.Key.GetType(), map);
+				copy.name = source.name + "(Clone)";
+				copy.transform.localPosition = position ?? source.transform.position;
+				copy.transform.localRotation = rotation ?? source.transform.rotation;
 			});
-			copy.name = source.name + "(Clone)";
-			copy.transform.localPosition = position ?? source.transform.position;
-			copy.transform.localRotation = rotation ?? source.transform.rotation;
-			Wake(copy);
 			return (Object)map[original];
 		}
 

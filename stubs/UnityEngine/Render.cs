@@ -83,7 +83,12 @@ namespace UnityEngine
 		public bool mute, loop;
 		public float volume = 1, pitch = 1;
 		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = true; }
+		// Logged like AudioController's sounds, so a source's sound shows in the log.
+		public void Play()
+		{
+			isPlaying = true;
+			Debug.Log("Sound: " + name + (mute ? " (muted)" : ""));
+		}
 		public void Stop() { isPlaying = false; }
 	}
 }
