@@ -98,7 +98,7 @@ public class PoliceCar : MonoBehaviour {
 			resetCarTime = 0;
 		}
 
-		if(HP <= 0 && !GameRunCtrl.GetSingle().iswin)
+		if(HP <= 0 && !GameRunCtrl.GetSingle().hasWin)
 		{  
 			GameRunCtrl.GetSingle().mainCamera.GameOverFollow(transform);
 			// HP is refilled at once so the game-over branch runs only on this frame.

@@ -215,7 +215,7 @@ namespace UnityEngine
 		{
 			if (v == null || v is string || v is Object || v.GetType().IsValueType || v is Array) return true;
 			Type t = v.GetType();
-			return (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) || t.IsSerializable && !(v is Delegate);
+			return (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) || t.IsDefined(typeof(SerializableAttribute), false);
 		}
 
 		// A reference into the copied tree points at the copy; arrays, lists and [Serializable] classes are copied; materials are copied once.
