@@ -177,7 +177,6 @@ namespace UnityEngine
 			bool rect = source.transform is RectTransform;
 			GameObject copy = rect ? new GameObject(source.name, typeof(RectTransform)) : new GameObject(source.name);
 			copy.layer = source.layer;
-			copy.tag = source.tag;
 			copy.active = source.active;
 			map[source] = copy;
 			map[source.transform] = copy.transform;
@@ -295,9 +294,6 @@ namespace UnityEngine
 
 	public class AsyncOperation
 	{
-		internal string scene;
-		public bool isDone { get { return Application.loadedLevelName == scene; } }
-		public float progress { get { return isDone ? 1 : 0; } }
 	}
 
 	public static class Application
@@ -308,7 +304,7 @@ namespace UnityEngine
 		public static AsyncOperation LoadLevelAsync(string name)
 		{
 			LoadLevel(name);
-			return new AsyncOperation { scene = name };
+			return new AsyncOperation();
 		}
 		public static void LoadLevelAdditive(string name) { Engine.loads.Add(new KeyValuePair<string, bool>(name, true)); }
 		public static void Quit()
@@ -332,14 +328,10 @@ namespace UnityEngine
 		public static float time { get; private set; }
 		public static float fixedDeltaTime = frameTime;
 		public static float unscaledDeltaTime { get { return frameTime; } }
-		public static float realtimeSinceStartup { get; private set; }
-		public static int frameCount { get; private set; }
 		public static float deltaTime { get { return inFixed ? fixedDeltaTime : frameTime * timeScale; } }
 
 		internal static void Advance()
 		{
-			frameCount++;
-			realtimeSinceStartup += frameTime;
 			time += frameTime * timeScale;
 			accumulated += frameTime * timeScale;
 		}
@@ -353,8 +345,7 @@ namespace UnityEngine
 		}
 		internal static void Reset()
 		{
-			time = accumulated = realtimeSinceStartup = 0;
-			frameCount = 0;
+			time = accumulated = 0;
 			timeScale = 1;
 			inFixed = false;
 		}
@@ -402,7 +393,6 @@ namespace UnityEngine
 
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
-		public static bool GetKey(KeyCode key) { return down.Contains(key); }
 		public static bool GetMouseButton(int button) { return button == 0 && touching; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && touchDown; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && touchUp; }

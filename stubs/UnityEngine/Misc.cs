@@ -23,8 +23,6 @@ namespace UnityEngine
 				string text = Unescape(parts[2]);
 				if (parts[1] == "i")
 					values[key] = int.Parse(text, CultureInfo.InvariantCulture);
-				else if (parts[1] == "f")
-					values[key] = float.Parse(text, CultureInfo.InvariantCulture);
 				else
 					values[key] = text;
 			}
@@ -48,34 +46,20 @@ namespace UnityEngine
 			return values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
 		}
 
-		public static float GetFloat(string key, float defaultValue = 0f)
-		{
-			return values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
-		}
-
 		public static string GetString(string key, string defaultValue = "")
 		{
 			return values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
 		}
 
 		public static void SetInt(string key, int value) { Set(key, value); }
-		public static void SetFloat(string key, float value) { Set(key, value); }
 		public static void SetString(string key, string value) { Set(key, value ?? ""); }
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
-
-		public static void DeleteKey(string key)
-		{
-			values.Remove(key);
-			Write();
-		}
 
 		public static void DeleteAll()
 		{
 			values.Clear();
 			Write();
 		}
-
-		public static void Save() { Write(); }
 
 		static void Set(string key, object value)
 		{
@@ -85,7 +69,7 @@ namespace UnityEngine
 
 		static string Text(object v)
 		{
-			return v is float f ? f.ToString("R", CultureInfo.InvariantCulture) : Convert.ToString(v, CultureInfo.InvariantCulture);
+			return Convert.ToString(v, CultureInfo.InvariantCulture);
 		}
 
 		static void Write()
@@ -96,7 +80,7 @@ namespace UnityEngine
 			foreach (var pair in All())
 			{
 				object v = values[pair.Key];
-				string type = v is int ? "i" : v is float ? "f" : "s";
+				string type = v is int ? "i" : "s";
 				sb.Append(Escape(pair.Key)).Append('\t').Append(type).Append('\t').Append(Escape(pair.Value)).Append('\n');
 			}
 			File.WriteAllText(file, sb.ToString());
@@ -127,7 +111,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Console.Out.WriteLine(Text(message)); }
-		public static void LogWarning(object message) { Console.Out.WriteLine(Text(message)); }
 		public static void LogError(object message) { Console.Out.WriteLine("Error: " + Text(message)); }
 
 		static string Text(object message) { return message == null ? "Null" : message.ToString(); }
@@ -150,28 +133,6 @@ namespace UnityEngine
 			if (hostNames.TryGetValue(layer, out string name))
 				return name;
 			return layer >= 0 && layer < names.Length ? names[layer] : "";
-		}
-
-		public static int NameToLayer(string layerName)
-		{
-			if (string.IsNullOrEmpty(layerName))
-				return -1;
-			for (int i = 0; i < 32; i++)
-				if (LayerToName(i) == layerName)
-					return i;
-			return -1;
-		}
-
-		public static int GetMask(params string[] layerNames)
-		{
-			int mask = 0;
-			foreach (string n in layerNames)
-			{
-				int layer = NameToLayer(n);
-				if (layer >= 0)
-					mask |= 1 << layer;
-			}
-			return mask;
 		}
 	}
 
@@ -199,9 +160,6 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class SerializeField : Attribute { }
 
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class HideInInspector : Attribute { }
-
 	public static class Screen
 	{
 		public static int width { get; internal set; } = 1280;
@@ -212,15 +170,11 @@ namespace UnityEngine
 
 	public class Texture2D : Texture
 	{
-		static Texture2D black, white;
+		static Texture2D black;
 
 		public Texture2D(int width, int height) { }
 
 		public static Texture2D blackTexture { get { return black ??= new Texture2D(4, 4); } }
-		public static Texture2D whiteTexture { get { return white ??= new Texture2D(4, 4); } }
-
-		public void SetPixel(int x, int y, Color color) { }
-		public void Apply() { }
 	}
 
 	public static class GUI

@@ -1,20 +1,13 @@
 // Stand-in for part of Unity 4's UnityEngine (outside code that can't be had here): plain sphere physics, with trigger and collision messages and rays.
 namespace UnityEngine
 {
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
-
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity, angularVelocity;
-		public bool isKinematic, useGravity = true;
+		public bool isKinematic;
 		public float mass = 1;
 		public void Sleep() { velocity = angularVelocity = Vector3.zero; }
-		public void WakeUp() { }
-		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
-		{
-			float dt = mode == ForceMode.Force || mode == ForceMode.Acceleration ? Time.fixedDeltaTime : 1;
-			velocity += force * dt / (mode == ForceMode.Force || mode == ForceMode.Impulse ? mass : 1);
-		}
+		public void AddForce(Vector3 force) { velocity += force * Time.fixedDeltaTime / mass; }
 	}
 
 	public class Collider : Component
@@ -62,8 +55,7 @@ namespace UnityEngine
 
 	public struct ContactPoint
 	{
-		public Vector3 point, normal;
-		public Collider thisCollider, otherCollider;
+		public Vector3 point;
 	}
 
 	public class Collision
@@ -78,8 +70,7 @@ namespace UnityEngine
 
 	public struct RaycastHit
 	{
-		public Vector3 point, normal;
-		public float distance;
+		public Vector3 point;
 		public Collider collider;
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
 	}
@@ -116,7 +107,7 @@ namespace UnityEngine
 			Vector3 a = own.worldCenter, b = other.worldCenter;
 			float ra = own.worldRadius, rb = other.worldRadius;
 			Vector3 point = a + (b - a) * (ra + rb > 0 ? ra / (ra + rb) : 0.5f);
-			return new Collision { collider = other, relativeVelocity = Velocity(own) - Velocity(other), contacts = new[] { new ContactPoint { point = point, normal = (a - b).normalized, thisCollider = own, otherCollider = other } } };
+			return new Collision { collider = other, relativeVelocity = Velocity(own) - Velocity(other), contacts = new[] { new ContactPoint { point = point } } };
 		}
 
 		// One step: bodies move by their velocity, then overlaps that begin or end send their messages.
@@ -192,7 +183,7 @@ namespace UnityEngine
 				best = t;
 				found = true;
 				Vector3 point = origin + d * t;
-				hitInfo = new RaycastHit { point = point, normal = (point - c).normalized, distance = t, collider = s };
+				hitInfo = new RaycastHit { point = point, collider = s };
 			}
 			return found;
 		}

@@ -31,7 +31,6 @@ namespace UnityEngine
 		public bool enabled = true;
 		public int sortingOrder;
 		public Material material { get { return own ?? (own = new Material()); } set { own = value; } }
-		public Material sharedMaterial { get { return material; } set { own = value; } }
 	}
 
 	public class Camera : Behaviour
