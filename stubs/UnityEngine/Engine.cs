@@ -59,26 +59,24 @@ namespace UnityEngine
 			foreach (Transform child in go.transform.children.ToArray()) Wake(child.gameObject);
 		}
 
-		internal static IEnumerable<MonoBehaviour> Running()
+		// The enabled scripts of active objects that have had their Start (or, with started false, are due it).
+		internal static IEnumerable<MonoBehaviour> Running(bool started = true)
 		{
 			foreach (GameObject go in objects.ToArray())
 				if (go.activeInHierarchy)
 					foreach (Component c in go.components.ToArray())
-						if (c is MonoBehaviour mb && mb.started && mb.enabled && !mb.destroyed) yield return mb;
+						if (c is MonoBehaviour mb && mb.awoken && mb.started == started && mb.enabled && !mb.destroyed) yield return mb;
 		}
 
 		internal static void Frame()
 		{
 			Input.BeginFrame();
 			Time.Advance();
-			foreach (GameObject go in objects.ToArray())
-				if (go.activeInHierarchy)
-					foreach (Component c in go.components.ToArray())
-						if (c is MonoBehaviour mb && mb.awoken && !mb.started && mb.enabled && !mb.destroyed && go.activeInHierarchy)
-						{
-							mb.started = true;
-							Call(mb, "Start");
-						}
+			foreach (MonoBehaviour mb in Running(false))
+			{
+				mb.started = true;
+				Call(mb, "Start");
+			}
 			while (Time.TakeFixedStep())
 			{
 				foreach (MonoBehaviour mb in Running()) Call(mb, "FixedUpdate");
