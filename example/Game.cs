@@ -173,6 +173,14 @@ static class GameParts {
 		return item;
 	}
 
+	// A button held down: it sends DownNAME to target when pressed and UpNAME when released.
+	static tk2dUIItem Hold (string name, Transform parent, GameObject target) {
+		tk2dUIItem item = Make.Button(name, parent, target, null);
+		item.SendMessageOnDownMethodName = "Down" + name;
+		item.SendMessageOnUpMethodName = "Up" + name;
+		return item;
+	}
+
 	// One button per method of target, each named prefix + method.
 	static void Buttons (Transform parent, GameObject target, string prefix, params string[] methods) {
 		for (int i = 0; i < methods.Length; i++) {
@@ -236,10 +244,10 @@ static class GameParts {
 		ui.carDir.uicamera = ui.uicamera;
 		ui.carDir.radius = 100;
 		Make.Sprite("WheelSprite", ui.carDir.transform, "wheel");
-		ui.gasButton = Make.Button("Gas", inUI, ui.gameObject, "DownGas");
-		ui.breakButton = Make.Button("Break", inUI, ui.gameObject, "DownBreak");
-		ui.leftButton = Make.Button("Left", inUI, ui.gameObject, "DownLeft");
-		ui.rightButton = Make.Button("Right", inUI, ui.gameObject, "DownRight");
+		ui.gasButton = Hold("Gas", inUI, ui.gameObject);
+		ui.breakButton = Hold("Break", inUI, ui.gameObject);
+		ui.leftButton = Hold("Left", inUI, ui.gameObject);
+		ui.rightButton = Hold("Right", inUI, ui.gameObject);
 		ui.timeTxt = Make.Text("Time", inUI, "0s");
 		ui.lightButton = Make.Add<tk2dUIToggleButton>("Light", inUI, 6, 3);
 		ui.keyboardSound = Make.Add<AudioSource>("KeyboardSound", ui.transform);
@@ -258,6 +266,7 @@ static class GameParts {
 		Make.Hidden(ui.card.transform);
 		ui.card.info = Make.Text("CardInfo", ui.card.transform);
 		ui.card.photo = Make.Sprite("CardPhoto", ui.card.transform, "p0");
+		Make.Button("Skip", ui.card.transform, run.gameObject, "SkipMissionInfo");
 		ui.loseinfo = Make.Add<LoseInfo>("LoseInfo", ui.transform);
 		ui.loseinfo.txt = Make.Text("LoseText", ui.loseinfo.transform);
 

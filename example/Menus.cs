@@ -15,6 +15,9 @@ static partial class Scenes {
 		Host.Prefab("ExitGame", () => {
 			GameObject exit = new GameObject("ExitGame");
 			Make.Text("ExitText", exit.transform, "Do you want to quit?");
+			exit.AddComponent<ExitGame>();
+			Make.Button("Yes", exit.transform, exit, "OnYes");
+			Make.Button("No", exit.transform, exit, "OnNo");
 			return exit;
 		});
 		specialOfferItem = Host.Prefab(null, SpecialOfferItem);
@@ -81,14 +84,13 @@ static partial class Scenes {
 
 		Transform locked = Make.Hidden(Make.Obj("Lock", t).transform);
 		Make.Sprite("LockIcon", locked, "lock");
-		Transform both = Make.Hidden(Make.Obj("LockRealMoneyAndCoin", locked).transform);
 		Transform coin = Make.Obj("LockCoin", locked).transform;
 		select.needMoneyText = Make.Text("NeedMoney", coin);
 		select.coinUnlockButton = MenuButton(coin, go, "UnlockCar", "unlock_coins").transform;
 		Transform real = Make.Obj("LockRealMoney", locked).transform;
 		select.needRealMoneyText = Make.Text("NeedRealMoney", real);
 		select.realUnlockButton = MenuButton(real, go, "UnlockCarRealMoney", "unlock_real").transform;
-		Make.Panels(locked, both, real, coin);
+		Make.Panels(locked, real, coin, "LockRealMoneyAndCoin", real, "LockRealMoneyAndCoin", coin);
 		Make.Coins();
 	}
 
@@ -183,7 +185,7 @@ static partial class Scenes {
 		loader.specialOfferStoreItemPrefab = specialOfferItem;
 		loader.loaderImageFrame = loader.gameObject.AddComponent<Image>();
 
-		MenuButtons(shop.gameObject, "OnHome", "OnBack");
+		MenuButtons(shop.gameObject, "OnHome", "OnBack", "ShowCoins", "ShowItems");
 		Make.Coins();
 		ItemCounts();
 		Make.Add<PlayMusic>("PlayMusic");

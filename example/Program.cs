@@ -1,4 +1,5 @@
 // Plays Unity's part: registers the scenes and prefabs built in code, loads "Cover", then runs the player's typed commands.
+using System.Reflection;
 using System.Text;
 
 public static partial class Scenes {
@@ -32,11 +33,17 @@ public static class Commands {
 			if (target == null || words.Length < 3) {
 				return "No object " + arg + "\n";
 			}
+			if (!Wired(target, words[2]) && !MenuItem(target, words[2])) {
+				return "No shown button sends " + words[2] + " to " + arg + "\n";
+			}
 			target.SendMessage(words[2]);
 			return "";
 		case "tap":
 			if (target == null) {
 				return "No object " + arg + "\n";
+			}
+			if (!Shown(target.transform)) {
+				return arg + " is hidden\n";
 			}
 			if (target.GetComponent<tk2dUIToggleButton>() != null) {
 				target.GetComponent<tk2dUIToggleButton>().SimulateClick();
@@ -77,6 +84,18 @@ public static class Commands {
 	static bool Shown (Component c) {
 		Vector3 scale = c.transform.lossyScale;
 		return c.gameObject.activeInHierarchy && scale.x != 0 && scale.y != 0;
+	}
+
+	// A shown button of the scene that sends method to target when tapped, pressed or released, as tk2d's inspector wires it.
+	static bool Wired (GameObject target, string method) {
+		return Host.Objects().Select(go => go.GetComponent<tk2dUIItem>()).Any(item => item != null && item.sendMessageTarget == target && Shown(item)
+			&& new[] { item.SendMessageOnClickMethodName, item.SendMessageOnDownMethodName, item.SendMessageOnUpMethodName }.Contains(method));
+	}
+
+	// An editor [ContextMenu] item of a component on target, as the editor's menu runs it.
+	static bool MenuItem (GameObject target, string method) {
+		return typeof(Main).Assembly.GetTypes().Any(type => type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Any(m => m.Name == method && m.IsDefined(typeof(ContextMenu), false))
+			&& target.GetComponent(type) != null);
 	}
 
 	static string Show () {

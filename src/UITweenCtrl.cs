@@ -29,32 +29,31 @@ public class UITweenCtrl : MonoBehaviour {
 	}
 
 	public void SetHide(string name){
-		Transform panel = GetPanel(name);
-		if(panel == null)
-			return;
-
-		HOTween.Kill(panel);
-		panel.localScale = Vector3.zero;
+		foreach(Transform panel in GetPanels(name)){
+			HOTween.Kill(panel);
+			panel.localScale = Vector3.zero;
+		}
 	}
 
 	void ScaleTo(string name, Vector3 scale){
-		Transform panel = GetPanel(name);
-		if(panel == null)
-			return;
-
 		// A new tween replaces the running one, so a quick show after a hide doesn't fight it.
 		// Unscaled time, because Pause shows its panel just before timeScale goes to 0.
-		HOTween.Kill(panel);
-		HOTween.To(panel, duration, new TweenParms().Prop("localScale", scale).UpdateType(UpdateType.TimeScaleIndependentUpdate));
+		foreach(Transform panel in GetPanels(name)){
+			HOTween.Kill(panel);
+			HOTween.To(panel, duration, new TweenParms().Prop("localScale", scale).UpdateType(UpdateType.TimeScaleIndependentUpdate));
+		}
 	}
 
-	Transform GetPanel(string name){
+	// Every panel listed under the name; the list may hold a name more than once.
+	List<Transform> GetPanels(string name){
+		List<Transform> found = new List<Transform>();
 		for(int i = 0; i < panels.Count; i++){
 			if(panels[i].name == name)
-				return panels[i].panel;
+				found.Add(panels[i].panel);
 		}
-		Debug.Log("UITweenCtrl: no panel " + name);
-		return null;
+		if(found.Count == 0)
+			Debug.Log("UITweenCtrl: no panel " + name);
+		return found;
 	}
 }
 

@@ -29,6 +29,9 @@ public class tk2dUIItem : MonoBehaviour {
 	public event System.Action<tk2dUIItem> OnClickUIItem;
 	public GameObject sendMessageTarget;
 	public string SendMessageOnClickMethodName = "";
+	// The methods sent to sendMessageTarget when the item is pressed and when it is released (a hold button).
+	public string SendMessageOnDownMethodName = "";
+	public string SendMessageOnUpMethodName = "";
 
 	public void SimulateClick () {
 		if (!enabled) {

@@ -97,10 +97,15 @@ public class GameJobTests : GameTest {
 		// Two seconds parked, then backing into the junction's traffic.
 		Run("wait 2", "send UI DownBreak", "wait 4");
 		Assert.Equal(traffic.maxCars, traffic.carList.Count);
-		Assert.Contains(pooled, car => car.activeSelf);
 		Assert.Contains(traffic.carList, car => roads.ContainsKey(car) && roads[car] != car.trafficWay && car.gameObject.activeSelf);
-		Assert.Equal(1, run.hircarTims);
+		Assert.Equal(2, run.hircarTims);
 		Assert.Contains(traffic.carList, car => !car.iscanuse && car.reBacktime > 5);
+		// The cars that the camera sees drive under physics; one behind it drives as a kinematic body.
+		Assert.Contains(traffic.carList, car => car.gameObject.activeSelf && !car.rigidbody.isKinematic);
+		Assert.Contains(traffic.carList, car => car.gameObject.activeSelf && car.rigidbody.isKinematic && Camera.main.WorldToScreenPoint(car.transform.position).z < 0);
+		// Driving back to the junction, the pool's cars are used again.
+		Run("send UI DownGas", "wait 5");
+		Assert.Contains(pooled, car => car.activeSelf);
 	}
 
 	[Fact]
@@ -218,8 +223,9 @@ public class GameJobTests : GameTest {
 		PlayerPrefs.SetInt("Level3", 1);
 		Open("LevelSelect");
 		Run("wait 0.1", "tap 03");
-		Play(3);
-		Run("send GameRunCtrl NextLevel", "wait 1.1");
+		// Won at once, as when its one criminal is caught.
+		Play(3).GameWin();
+		Run("wait 3.2", "send GameRunCtrl NextLevel", "wait 1.1");
 		Assert.Equal("Cover", Application.loadedLevelName);
 	}
 
@@ -267,14 +273,14 @@ public class GameJobTests : GameTest {
 		Assert.DoesNotContain("PAUSED", playing);
 		Assert.Contains("Time: 1s", playing);
 		Assert.NotEqual(at, run.policeCar.transform.position);
-		Run("send GameRunCtrl Pause", "send GameRunCtrl PlayAgain", "wait 1.1");
+		Run("send GameRunCtrl Pause", "wait 0.1", "send GameRunCtrl PlayAgain", "wait 1.1");
 		Assert.Equal("Loading", Application.loadedLevelName);
 		Run("wait 1.5");
 		Assert.Equal("Demo3_Mobile2", Application.loadedLevelName);
 		Assert.Same(city, CityBuildingScene.GetInstance());
 		foreach (string[] way in new[] { new[] { "SelectLevel", "LevelSelect" }, new[] { "MainMenu", "CarSelect" } }) {
 			Play(1);
-			Run("send GameRunCtrl Pause", "send GameRunCtrl " + way[0], "wait 1.1");
+			Run("send GameRunCtrl Pause", "wait 0.1", "send GameRunCtrl " + way[0], "wait 1.1");
 			Assert.Equal(way[1], Application.loadedLevelName);
 			Assert.True(CityBuildingScene.GetInstance() == null);
 			Assert.Equal(1, Time.timeScale);

@@ -91,7 +91,6 @@ public class MenuJobTests : GameTest {
 
 	[Fact]
 	public void Job05_CarSelectSlidesBetweenCars () {
-		PlayerPrefs.SetInt("Car2", 1);
 		Open("CarSelect");
 		string shown = Run("wait 1.2", "show");
 		Assert.Contains("OnRight: right", shown);
@@ -105,16 +104,19 @@ public class MenuJobTests : GameTest {
 		Assert.Equal(-8, Get<CarSelect>("CarSelect").cars.localPosition.x);
 		Assert.Equal(240, Get<tk2dTiledSprite>("SpeedBar").dimensions.x);
 		Assert.Contains("OnLeft: left", shown);
-		Assert.DoesNotContain("LockIcon", shown);
-		shown = Run("send CarSelect OnRight", "wait 1.2", "show");
 		Assert.Contains("LockIcon: lock", shown);
+		Assert.DoesNotContain("OnNext", shown);
+		Assert.Equal("OnNext is hidden\n", Run("tap OnNext"));
+		shown = Run("send CarSelect OnRight", "wait 1.2", "show");
 		Assert.Contains("NeedRealMoney: $2.99", shown);
 		Assert.DoesNotContain("NeedMoney:", shown);
-		Assert.DoesNotContain("OnNext", shown);
 		Assert.DoesNotContain("OnRight", shown);
+		// Back on Car2 after the real-money-only Car3, both of its unlocks show again.
+		shown = Run("send CarSelect OnLeft", "wait 1.2", "show");
+		Assert.Contains("NeedMoney:  3000\nUnlockCar: unlock_coins" + White + "\nNeedRealMoney: $1.99\nUnlockCarRealMoney: unlock_real", shown);
 		Run("send CarSelect OnLeft", "wait 1.2");
 		Assert.Equal("LevelSelect", Go("CarSelect OnNext"));
-		Assert.Equal("Car2", PlayerPrefs.GetString("NowCar"));
+		Assert.Equal("Car1", PlayerPrefs.GetString("NowCar"));
 		Assert.Equal("Cover", GoFrom("CarSelect", "CarSelect OnBack"));
 		Assert.Equal("Shop", GoFrom("CarSelect", "CarSelect OnShop"));
 	}
@@ -123,7 +125,7 @@ public class MenuJobTests : GameTest {
 	public void Job06_UnlockACarWithCoins () {
 		PlayerPrefs.SetInt("Coin", 2000);
 		Open("CarSelect");
-		Assert.Contains("Info: Do you want to unlock", Run("send CarSelect OnRight", "send CarSelect UnlockCar", "show"));
+		Assert.Contains("Info: Do you want to unlock", Run("send CarSelect OnRight", "wait 1.2", "send CarSelect UnlockCar", "show"));
 		Assert.Contains("Info: Not enough coins!", Run("tap Yes", "wait 0.1", "show"));
 		Assert.Equal((0, 2000), (PlayerPrefs.GetInt("Car2"), Main.Sington().coins));
 		Run("tap Yes", "wait 1.2");
@@ -131,7 +133,7 @@ public class MenuJobTests : GameTest {
 		// The coins a paid pack would bring.
 		Main.Sington().ChangeCoin(1000);
 		Assert.Equal("CarSelect", Go("Shop OnBack"));
-		string shown = Run("send CarSelect OnRight", "send CarSelect UnlockCar", "tap Yes", "wait 1.2", "show");
+		string shown = Run("send CarSelect OnRight", "wait 1.2", "send CarSelect UnlockCar", "tap Yes", "wait 1.2", "show");
 		Assert.Equal((1, 0), (PlayerPrefs.GetInt("Car2"), PlayerPrefs.GetInt("Coin")));
 		Assert.Contains("Sound: Buy", Log);
 		Assert.Contains("CoinCount: 0", shown);
@@ -143,8 +145,9 @@ public class MenuJobTests : GameTest {
 	public void Job07_StorePurchasesGrantOnlyWhenPaid () {
 		PlayerPrefs.SetInt("Boost", 5);
 		Open("CarSelect");
-		Run("send CarSelect OnRight", "send CarSelect UnlockCarRealMoney");
+		Run("send CarSelect OnRight", "wait 1.2", "send CarSelect UnlockCarRealMoney");
 		Assert.Contains("BillItem unlock_car2: not paid", Log);
+		Assert.Equal("No shown button sends BuySucceeded to CarSelect\n", Run("send CarSelect BuySucceeded"));
 		Assert.Equal(0, PlayerPrefs.GetInt("Car2"));
 		// The test's own BuySucceeded calls stand for a store that pays.
 		Get<CarSelect>("CarSelect").BuySucceeded();
@@ -152,7 +155,7 @@ public class MenuJobTests : GameTest {
 		Assert.DoesNotContain("LockIcon", Run("wait 1.2", "show"));
 		Open("Shop");
 		SpecialOffer offer = Get<SpecialOfferLoader>("SpecialOfferLoader").specialOfferItem.GetComponent<SpecialOffer>();
-		Run("send CoinPack2 ClickBuy", "send Boost ClickBuy", "send " + offer.name + " ClickBuy");
+		Run("send CoinPack2 ClickBuy", "send " + offer.name + " ClickBuy", "send Shop ShowItems", "wait 0.1", "send Boost ClickBuy");
 		Assert.Contains("BillItem coins_100000: not paid", Log);
 		Assert.Contains("BillItem item_boost: not paid", Log);
 		Assert.Contains("BillItem special_offer: not paid", Log);
@@ -246,12 +249,19 @@ public class MenuJobTests : GameTest {
 		Run("key Escape", "key Escape");
 		Assert.Equal(1, Host.Objects().Count(o => o.name == "ExitGame"));
 		Assert.Contains("ExitText: Do you want to quit?", Run("show"));
+		GameObject prompt = GameObject.Find("ExitGame");
+		Run("tap No", "key Escape");
+		Assert.Equal(1, Host.Objects().Count(o => o.name == "ExitGame"));
+		Assert.NotSame(prompt, GameObject.Find("ExitGame"));
 		Open("Loading");
 		Run("key Escape");
 		Assert.Null(GameObject.Find("ExitGame"));
 		Run("wait 1.2", "key Escape");
 		Assert.Equal("Demo3_Mobile2", Application.loadedLevelName);
 		Assert.Null(GameObject.Find("ExitGame"));
+		Open("Cover");
+		Run("key Escape", "tap Yes");
+		Assert.True(Host.HasQuit);
 	}
 
 	[Fact]
@@ -260,7 +270,7 @@ public class MenuJobTests : GameTest {
 		Open("Cover");
 		Run("tap Sound");
 		Assert.NotEmpty(Run("prefs"));
-		Get<PlayerPrefManager>("PlayerPrefManager").ClearPlayerPref();
+		Run("send PlayerPrefManager ClearPlayerPref");
 		Assert.Empty(Run("prefs"));
 	}
 
@@ -268,11 +278,11 @@ public class MenuJobTests : GameTest {
 	public void Job23_EditorHelpersRenameInOrder () {
 		Open("LevelSelect");
 		Transform dots = GameObject.Find("DotBar").transform;
-		dots.GetComponent<NameBySiblingIndex>().ReNameChild();
+		Run("send DotBar ReNameChild");
 		Assert.Equal(new[] { "Dot1", "Dot2", "Dot3" }, Enumerable.Range(0, 3).Select(i => dots.GetChild(i).name));
 		LevelSelectCtrl ctrl = Get<LevelSelectCtrl>("LevelSelectCtrl");
 		ctrl.levelButtonList = ctrl.levelButtonList.Reverse().ToArray();
-		ctrl.ReNameAndFillLevelNumber();
+		Run("send LevelSelectCtrl ReNameAndFillLevelNumber");
 		Assert.Equal(new[] { "01", "02", "03" }, Enumerable.Range(0, 3).Select(i => ctrl.content.GetChild(i).name));
 		Assert.Equal(new[] { "01", "02", "03" }, ctrl.levelButtonList.Select(b => b.leveltxt.text));
 		Assert.Equal(new[] { 1, 2, 3 }, ctrl.levelButtonList.Select(b => b.level));

@@ -76,24 +76,26 @@ public class RuleTests : GameTest {
 	public void BuyingTakesTheCostWhenTheCoinsCoverItAndStopsAtTheItemMaximum () {
 		PlayerPrefs.SetInt("Coin", 999);
 		PlayerPrefs.SetInt("Boost", 8);
+		Shop.showItemFirst = true;
 		Open("Shop");
-		Run("send Boost BuyItem");
+		Host.Play(0.1f);
+		Confirm("send Boost OnBuy");
 		Assert.Equal("Not enough coins.", Answer("OK"));
 		Main.Sington().ChangeCoin(1);
-		Run("send Boost BuyItem");
+		Confirm("send Boost OnBuy");
 		Assert.Equal("90", Prefs("Boost", "Coin"));
-		Run("send Boost BuyItem");
+		Confirm("send Boost OnBuy");
 		Assert.Equal("Item Max!", Answer("OK"));
 		Assert.Equal("90", Prefs("Boost", "Coin"));
 
 		Open("CarSelect");
-		Run("send CarSelect OnRight");
+		Run("send CarSelect OnRight", "wait 1.2");
 		Main.Sington().ChangeCoin(2999);
-		Run("send CarSelect BuyCar");
+		Confirm("send CarSelect UnlockCar");
 		Assert.Equal("Not enough coins! Do you \nwant to buy some?", Answer("No"));
 		Assert.Equal(0, PlayerPrefs.GetInt("Car2"));
 		Main.Sington().ChangeCoin(1);
-		Run("send CarSelect BuyCar");
+		Confirm("send CarSelect UnlockCar");
 		Assert.Null(GameObject.Find("Dialog"));
 		Assert.Equal("10", Prefs("Car2", "Coin"));
 		Assert.Equal(Vector3.one, GameObject.Find("OnNext").transform.localScale);
@@ -153,6 +155,8 @@ public class RuleTests : GameTest {
 		traffic.CreatCars(Vector3.back, new Vector3(-60, 0, -30), traffic.makeList[29].target);
 		NpcCarAI car = traffic.carList[traffic.carList.Count - 1];
 		Host.Play(0.2f);
+		// As a car the camera sees, under physics.
+		car.rigidbody.isKinematic = false;
 		void Bump (Collider other) { Call(car, "OnCollisionEnter", Crash(car, other, 10, 1)); }
 		int accidents = run.hircarTims;
 		Assert.True(car.iscanuse);
@@ -230,7 +234,7 @@ public class RuleTests : GameTest {
 	[Fact]
 	public void DialogYesSendsItsCallBackAndNoAndOkDoNot () {
 		Open("CarSelect");
-		Run("send CarSelect OnRight");
+		Run("send CarSelect OnRight", "wait 1.2");
 		Dialog.AddInfo(GameObject.Find("CarSelect"), "Unlock?", "UnlockCar", 0.3f, true);
 		Assert.Equal("Unlock?", Answer("OK"));
 		Assert.Null(GameObject.Find("Dialog"));
@@ -284,6 +288,12 @@ public class RuleTests : GameTest {
 		run.policeCar.HP = hp;
 		run.ui.winmenu.ShowInfo();
 		return Main.Sington().coins - coins;
+	}
+
+	// Sends a button's method and answers Yes to the dialog it opens, a frame played after.
+	static void Confirm (string send) {
+		Run(send, "tap Yes");
+		Host.Frame();
 	}
 
 	// Taps a button of the open dialog; its text comes back.

@@ -70,6 +70,8 @@ namespace UnityEngine
 
 		internal static void Frame()
 		{
+			// What a command destroyed between frames is gone before this one, as at the end of the frame it came in.
+			Flush();
 			Input.BeginFrame();
 			Time.Advance();
 			foreach (MonoBehaviour mb in Running(false))
@@ -90,14 +92,11 @@ namespace UnityEngine
 				MonoBehaviour mb = (MonoBehaviour)p.target;
 				if (!mb.destroyed) Call(mb, p.method);
 			}
+			Camera view = Camera.main;
 			foreach (MonoBehaviour mb in Running())
-				if (mb.renderer != null && mb.renderer.enabled) Call(mb, "OnWillRenderObject");
+				if (mb.renderer != null && mb.renderer.enabled && view != null && Seen(view.WorldToScreenPoint(mb.transform.position))) Call(mb, "OnWillRenderObject");
 			foreach (MonoBehaviour mb in Running()) Call(mb, "OnGUI");
-			foreach (Pending p in destroys.FindAll(p => p.due <= Time.time + 1e-4f))
-			{
-				destroys.Remove(p);
-				Kill((Object)p.target);
-			}
+			Flush();
 			while (loads.Count > 0)
 			{
 				var load = loads[0];
@@ -105,6 +104,18 @@ namespace UnityEngine
 				Load(load.Key, load.Value);
 			}
 		}
+
+		static void Flush()
+		{
+			foreach (Pending p in destroys.FindAll(p => p.due <= Time.time + 1e-4f))
+			{
+				destroys.Remove(p);
+				Kill((Object)p.target);
+			}
+		}
+
+		// In front of the camera and within the screen.
+		static bool Seen(Vector3 p) { return p.z > 0 && p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height; }
 
 		internal static void Destroy(Object obj, float delay)
 		{
