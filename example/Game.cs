@@ -112,9 +112,10 @@ static class GameParts {
 			WheelCollider wheel = Make.Add<WheelCollider>("Tire", go.transform, 1, -1.5f, 1.2f);
 			WheelRotationControl spin = wheel.gameObject.AddComponent<WheelRotationControl>();
 			spin.wheelCollider = wheel;
-			spin.speedScale = 0.1f;
+			spin.speedScale = 5f;
 			TankBeltControl belt = Make.Add<TankBeltControl>("Track", go.transform, 0, -1.5f, 0);
 			belt.body = go.rigidbody;
+			belt.speedScale = 0.1775f;
 			belt.beltMaterial = belt.gameObject.AddComponent<Renderer>().material;
 			Shadow shadow = Make.Add<Shadow>("Shadow", go.transform, 0, -1.9f, 0);
 			shadow.shadow = Make.Sprite("ShadowSprite", shadow.transform, "shadow");

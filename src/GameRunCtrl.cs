@@ -181,8 +181,9 @@ public class GameRunCtrl : MonoBehaviour
 			else
 			{
 				policeCar.car.motorInput = 0;
-				// Releasing the wheel zeroes steerInput but leaves targetStreet where it was.
+				// Releasing the wheel zeroes steerInput and eases targetStreet back to centre.
 				policeCar.car.steerInput = 0;
+				policeCar.car.targetStreet = Mathf.MoveTowards(policeCar.car.targetStreet, 0,  10f * Time.deltaTime );
 			}
 		}
 		

@@ -26,11 +26,11 @@ public class TankBeltControl : MonoBehaviour
         if (angle < 90)
         {
 
-            offset.x += speedScale * body.velocity.magnitude;
+            offset.x += speedScale * body.velocity.magnitude * Time.deltaTime;
         }
         else
         {
-            offset.x -= speedScale * body.velocity.magnitude;
+            offset.x -= speedScale * body.velocity.magnitude * Time.deltaTime;
         }
         // Wraps the offset into [0,1), e.g. 1.2 becomes 0.2, so it never grows without bound.
         offset.x = Mathf.Repeat(offset.x, 1);

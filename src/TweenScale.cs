@@ -13,8 +13,8 @@ public class TweenScale : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		// With isRelactive true, targetScale is added to the current scale. A loop count of -1
-		// repeats forever, and the ease is always linear.
-		HOTween.To(transform,duration,new TweenParms().Prop("localScale",targetScale,isRelactive).Loops(isLoop?-1:1,loopType).Ease(EaseType.Linear));
+		// repeats forever, with the ease set in type.
+		HOTween.To(transform,duration,new TweenParms().Prop("localScale",targetScale,isRelactive).Loops(isLoop?-1:1,loopType).Ease(type));
 	}
 	
 	// Update is called once per frame

@@ -16,7 +16,7 @@ public class WheelRotationControl : MonoBehaviour
     void Start()
     {
         wheelTransform = transform;
-        // Normalised once so speedScale alone sets the degrees per rpm.
+        // Normalised once so speedScale alone sets the degrees per second per rpm.
         rotationDirection.Normalize();
 
     }
@@ -25,7 +25,7 @@ public class WheelRotationControl : MonoBehaviour
     void Update()
     {
 
-        wheelTransform.Rotate(rotationDirection * wheelCollider.rpm*speedScale, Space.Self);
+        wheelTransform.Rotate(rotationDirection * wheelCollider.rpm*speedScale*Time.deltaTime, Space.Self);
 
     }
 }

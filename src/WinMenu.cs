@@ -38,6 +38,7 @@ public class WinMenu : MonoBehaviour
 		for(int i=0;i<stars.Length;i++)
 		{
 			stars[i].color=new Color(0.3f,0.3f,0.3f);	
+			iss[i]=0;
 		}	
 		// Unlocks the next level unless this is the last one.
 		if(Main.Sington().nowLevel<Main.Sington().TotalLevelCount)
@@ -49,6 +50,8 @@ public class WinMenu : MonoBehaviour
 			
 		}
         starsRewardValue = 0;
+        newStarsGrade = 0;
+        stati = 1;
         // The completion money is paid only on the first win of this level.
         if (PlayerPrefs.GetInt("Level" + Main.Sington().nowLevel + "haswin", 0) == 0)
         {

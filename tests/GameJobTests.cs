@@ -76,7 +76,11 @@ public class GameJobTests : GameTest {
 		Assert.True(Shown("Wheel") && !Shown("Gas"));
 		Assert.InRange(car.eulerAngles.y, 280, 359);
 		Assert.InRange(car.position.x, 70, 88);
-		Run("untouch", "wait 1.5");
+		// Let go, the wheel recentres within 0.1 s and the rolling car stops turning.
+		Run("untouch", "wait 0.1");
+		float heading = car.eulerAngles.y;
+		Run("wait 1.4");
+		Assert.Equal(heading, car.eulerAngles.y, 1);
 		Assert.Contains("Time: 2s", Run("show"));
 		Transform camera = GameObject.Find("CameraCtrl").transform;
 		Assert.InRange(Vector3.Distance(camera.position, car.position), 9, 13);
@@ -262,7 +266,13 @@ public class GameJobTests : GameTest {
 		CityBuildingScene city = CityBuildingScene.GetInstance();
 		Run("send UI DownGas", "wait 0.5", "send GameRunCtrl Pause");
 		Vector3 at = run.policeCar.transform.position;
+		Transform tire = GameObject.Find("Tire").transform;
+		Quaternion wheel = tire.localRotation;
+		Material track = Get<Renderer>("Track").material;
+		Vector2 belt = track.GetTextureOffset("_MainTex");
 		string paused = Run("wait 1", "show");
+		Assert.Equal(wheel, tire.localRotation);
+		Assert.Equal(belt, track.GetTextureOffset("_MainTex"));
 		Assert.Equal(0, Time.timeScale);
 		Assert.Contains("PauseTitle: PAUSED", paused);
 		Assert.DoesNotContain("Time:", paused);
