@@ -2,7 +2,7 @@ using System.Reflection;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// The rules the jobs rest on, each through the class as its scene joins it.
+// The rules the game rests on, each through the class as its scene joins it.
 public class RuleTests : GameTest {
 	[Fact]
 	public void SeparatedNumberGroupsThousandsLeftOfTheDecimalPoint () {

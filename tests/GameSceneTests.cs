@@ -1,5 +1,5 @@
-// The game scene's jobs (shared/jobs.md 11-20 and 24), each played as the player does through the typed commands.
-public class GameJobTests : GameTest {
+// The game scene, each part played as the player does through the typed commands.
+public class GameSceneTests : GameTest {
 	// Plays frames until done holds, at most a minute of game time.
 	static void Until (Func<bool> done) {
 		for (int i = 0; i < 3000 && !done(); i++) {
@@ -35,7 +35,7 @@ public class GameJobTests : GameTest {
 	}
 
 	[Fact]
-	public void Job11MissionIntroShowsEachSuspectThenSkipsToPlay () {
+	public void MissionIntroShowsEachSuspectThenSkipsToPlay () {
 		GameRunCtrl run = Play(2, false);
 		MissionData[] suspects = run.mission.missionList;
 		List<CarMakerPoint> points = TrafficTest.single.makeList;
@@ -64,7 +64,7 @@ public class GameJobTests : GameTest {
 	}
 
 	[Fact]
-	public void Job12DrivingByTiltButtonsAndWheel () {
+	public void DrivingByTiltButtonsAndWheel () {
 		// The car starts heading 270 (along -x); turning right raises the heading. The wheel's centre is at (240, 120), radius 100.
 		Transform car = Drive(1, "send UI DownGas", "tilt 0.5");
 		Assert.True(Shown("Gas") && !Shown("Left") && !Shown("Wheel"));
@@ -88,7 +88,7 @@ public class GameJobTests : GameTest {
 	}
 
 	[Fact]
-	public void Job13TrafficSpawnsDrivesOnPoolsReusesAndCountsAccidents () {
+	public void TrafficSpawnsDrivesOnPoolsReusesAndCountsAccidents () {
 		GameRunCtrl run = Play(3);
 		TrafficTest traffic = TrafficTest.single;
 		// Road2's first segment runs 86 units from spawn point 13: points at 0, 30 and 60.
@@ -113,7 +113,7 @@ public class GameJobTests : GameTest {
 	}
 
 	[Fact]
-	public void Job14DamageByWhatIsHitAndWhere () {
+	public void DamageByWhatIsHitAndWhere () {
 		// Parked two seconds, the first NPC car runs into the back; then the hydrant (within the safe second), the crate and the criminal ahead.
 		PoliceCar police = Play(1).policeCar;
 		Run("wait 2", "send UI DownGas");
@@ -140,7 +140,7 @@ public class GameJobTests : GameTest {
 	}
 
 	[Fact]
-	public void Job15ItemsSpendBoostDropOilPlaceEmpAndLock () {
+	public void ItemsSpendBoostDropOilPlaceEmpAndLock () {
 		PlayerPrefs.SetInt("Boost", 2);
 		PlayerPrefs.SetInt("Oil", 1);
 		PlayerPrefs.SetInt("Emp", 1);
@@ -172,7 +172,7 @@ public class GameJobTests : GameTest {
 	}
 
 	[Fact]
-	public void Job16SirenSwitchesWithTheLightToggle () {
+	public void SirenSwitchesWithTheLightToggle () {
 		Play(1);
 		Assert.True(Shown("Siren") && AudioController.IsPlaying("police"));
 		Run("tap Light");
@@ -186,7 +186,7 @@ public class GameJobTests : GameTest {
 	}
 
 	[Fact]
-	public void Job17MiniMapKeepsThePoliceCentredAndPinsFarCriminals () {
+	public void MiniMapKeepsThePoliceCentredAndPinsFarCriminals () {
 		Play(1);
 		Transform parent = GameObject.Find("MapParent").transform, arrow = GameObject.Find("MapPlayer").transform;
 		tk2dSprite dot = Get<tk2dSprite>("RadarDot(Clone)");
@@ -204,7 +204,7 @@ public class GameJobTests : GameTest {
 	}
 
 	[Fact]
-	public void Job18WinScreenPaysUnlocksAndGoesOn () {
+	public void WinScreenPaysUnlocksAndGoesOn () {
 		Play(1);
 		Run("send UI DownGas");
 		Until(() => Log.Contains("Sound: Win"));
@@ -234,7 +234,7 @@ public class GameJobTests : GameTest {
 	}
 
 	[Fact]
-	public void Job19LoseCirclesTheCrashAndShowsGameOver () {
+	public void LoseCirclesTheCrashAndShowsGameOver () {
 		// Low HP, then backing into the EyeCamLayer wall behind the start.
 		GameRunCtrl run = Play(1);
 		run.policeCar.HP = 5;
@@ -261,7 +261,7 @@ public class GameJobTests : GameTest {
 	}
 
 	[Fact]
-	public void Job20PauseMenuStopsResumesReplaysAndLeaves () {
+	public void PauseMenuStopsResumesReplaysAndLeaves () {
 		GameRunCtrl run = Play(1);
 		CityBuildingScene city = CityBuildingScene.GetInstance();
 		Run("send UI DownGas", "wait 0.5", "send GameRunCtrl Pause");
@@ -298,7 +298,7 @@ public class GameJobTests : GameTest {
 	}
 
 	[Fact]
-	public void Job24DecorationsDoTheirWork () {
+	public void DecorationsDoTheirWork () {
 		PoliceCar police = Play(1).policeCar;
 		Transform north = GameObject.Find("MapNorth").transform, tire = GameObject.Find("Tire").transform, shadow = GameObject.Find("Shadow").transform;
 		Quaternion wheel = tire.localRotation;

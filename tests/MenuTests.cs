@@ -1,5 +1,5 @@
-// One test per menu job of jobs.md (1-10, 21-23), each driven through the typed commands as the player gives them.
-public class MenuJobTests : GameTest {
+// The menu scenes, each driven through the typed commands as the player gives them.
+public class MenuTests : GameTest {
 	const string White = " RGBA(1.000, 1.000, 1.000, 1.000)", Grey = " RGBA(0.500, 0.500, 0.500, 1.000)";
 
 	// Sends a button's method, plays through the scene change and answers the scene reached.
@@ -18,7 +18,7 @@ public class MenuJobTests : GameTest {
 	}
 
 	[Fact]
-	public void Job01_MainKeepsThePlayersState () {
+	public void MainKeepsThePlayersState () {
 		PlayerPrefs.SetInt("Coin", 700);
 		PlayerPrefs.SetInt("NowLevel", 2);
 		PlayerPrefs.SetString("NowCar", "Car2");
@@ -38,7 +38,7 @@ public class MenuJobTests : GameTest {
 	}
 
 	[Fact]
-	public void Job02_CoverSwitchesSoundAndMusicAndLeads () {
+	public void CoverSwitchesSoundAndMusicAndLeads () {
 		Open("Cover");
 		Assert.True(AudioController.IsPlaying("music"));
 		Run("tap Sound", "tap Music");
@@ -57,7 +57,7 @@ public class MenuJobTests : GameTest {
 	}
 
 	[Fact]
-	public void Job03_HelpIsCountedAndTypesItsDescriptionOnce () {
+	public void HelpIsCountedAndTypesItsDescriptionOnce () {
 		Open("Help");
 		Assert.Equal(1, PlayerPrefs.GetInt("ShowHelp"));
 		Assert.Contains("Sound: KeySound", Log);
@@ -75,7 +75,7 @@ public class MenuJobTests : GameTest {
 	}
 
 	[Fact]
-	public void Job04_SettingChoosesTheControls () {
+	public void SettingChoosesTheControls () {
 		Open("Setting");
 		foreach ((string sprite, int ctrl) in new[] { ("Ctrl1", 1), ("Ctrl3", 2), ("Ctrl2", 0) }) {
 			string shown = Run("send Setting Set" + sprite, "show");
@@ -90,7 +90,7 @@ public class MenuJobTests : GameTest {
 	}
 
 	[Fact]
-	public void Job05_CarSelectSlidesBetweenCars () {
+	public void CarSelectSlidesBetweenCars () {
 		Open("CarSelect");
 		string shown = Run("wait 1.2", "show");
 		Assert.Contains("OnRight: right", shown);
@@ -122,7 +122,7 @@ public class MenuJobTests : GameTest {
 	}
 
 	[Fact]
-	public void Job06_UnlockACarWithCoins () {
+	public void UnlockACarWithCoins () {
 		PlayerPrefs.SetInt("Coin", 2000);
 		Open("CarSelect");
 		Assert.Contains("Info: Do you want to unlock", Run("send CarSelect OnRight", "wait 1.2", "send CarSelect UnlockCar", "show"));
@@ -142,7 +142,7 @@ public class MenuJobTests : GameTest {
 	}
 
 	[Fact]
-	public void Job07_StorePurchasesGrantOnlyWhenPaid () {
+	public void StorePurchasesGrantOnlyWhenPaid () {
 		PlayerPrefs.SetInt("Boost", 5);
 		Open("CarSelect");
 		Run("send CarSelect OnRight", "wait 1.2", "send CarSelect UnlockCarRealMoney");
@@ -171,7 +171,7 @@ public class MenuJobTests : GameTest {
 	}
 
 	[Fact]
-	public void Job08_LevelSelectShowsAndPlaysLevels () {
+	public void LevelSelectShowsAndPlaysLevels () {
 		PlayerPrefs.SetInt("Level2", 1);
 		PlayerPrefs.SetInt("Level1haswin", 1);
 		PlayerPrefs.SetInt("Level1Star1", 1);
@@ -197,7 +197,7 @@ public class MenuJobTests : GameTest {
 	}
 
 	[Fact]
-	public void Job09_ShopSellsItemsForCoins () {
+	public void ShopSellsItemsForCoins () {
 		PlayerPrefs.SetInt("Coin", 1500);
 		PlayerPrefs.SetInt("Boost", 8);
 		PlayerPrefs.SetInt("Oil", 8);
@@ -226,7 +226,7 @@ public class MenuJobTests : GameTest {
 	}
 
 	[Fact]
-	public void Job10_LoadingSpinsAndLoadsTheCityOnce () {
+	public void LoadingSpinsAndLoadsTheCityOnce () {
 		Open("Loading");
 		Transform spinner = GameObject.Find("Spinner").transform;
 		Run("wait 0.5");
@@ -244,7 +244,7 @@ public class MenuJobTests : GameTest {
 	}
 
 	[Fact]
-	public void Job21_EscapeAsksToQuitOnce () {
+	public void EscapeAsksToQuitOnce () {
 		Open("Cover");
 		Run("key Escape", "key Escape");
 		Assert.Equal(1, Host.Objects().Count(o => o.name == "ExitGame"));
@@ -265,7 +265,7 @@ public class MenuJobTests : GameTest {
 	}
 
 	[Fact]
-	public void Job22_ClearPlayerPrefWipesProgress () {
+	public void ClearPlayerPrefWipesProgress () {
 		PlayerPrefs.SetInt("Level2", 1);
 		Open("Cover");
 		Run("tap Sound");
@@ -275,7 +275,7 @@ public class MenuJobTests : GameTest {
 	}
 
 	[Fact]
-	public void Job23_EditorHelpersRenameInOrder () {
+	public void EditorHelpersRenameInOrder () {
 		Open("LevelSelect");
 		Transform dots = GameObject.Find("DotBar").transform;
 		Run("send DotBar ReNameChild");
