@@ -312,7 +312,7 @@ public class GameRunCtrl : MonoBehaviour
 	{
 		mainCamera.SetBlur();
 		UITweenCtrl.SingTon().Show("Pause");
-		ui.inUI.transform.localScale = Vector3.zero;
+		ui.inUI.localScale = Vector3.zero;
 		// Time.timeScale 0 freezes the game; any path that leaves this scene has to set it back to
 		// 1.
 		Time.timeScale = 0;
@@ -322,7 +322,7 @@ public class GameRunCtrl : MonoBehaviour
 	{
 		mainCamera.SetNoBlur();
 		UITweenCtrl.SingTon().Hide("Pause");
-		ui.inUI.transform.localScale = Vector3.one;
+		ui.inUI.localScale = Vector3.one;
 		Time.timeScale = 1;
 	}
 	
@@ -368,8 +368,8 @@ public class GameRunCtrl : MonoBehaviour
 
 	public void GameOver()
 	{
-		ui.inUI.transform.localScale = Vector3.zero;
-		ui.pause.transform.localScale = Vector3.zero;
+		ui.inUI.localScale = Vector3.zero;
+		ui.pause.localScale = Vector3.zero;
 		ui.loseinfo.Show ();
 
 		// Invoke uses scaled time, so the 5 s wait for the lose screen lasts longer if timeScale
@@ -397,8 +397,8 @@ public class GameRunCtrl : MonoBehaviour
 		// The car stops taking damage once the level is won, so the lose path cannot start during
 		// the 3 s delay.
 		policeCar.SetDamageFlag(false);
-		ui.inUI.transform.localScale = Vector3.zero;
-		ui.pause.transform.localScale = Vector3.zero;
+		ui.inUI.localScale = Vector3.zero;
+		ui.pause.localScale = Vector3.zero;
 		Main.Sington().Play2DSound("Win", 1, 1, 0,0);
 		Invoke("ShowGameWin", 3);
 	}

@@ -16,7 +16,7 @@ public class IsInCamera : MonoBehaviour
 	{
 		// OnWillRenderObject runs only while some camera renders this object, so an unchanged
 		// timestamp means it was not drawn since the last Update.
-		isRendering = (curtTime != lastTime )? true : false;
+		isRendering = curtTime != lastTime;
 		lastTime = curtTime;
 	}
 	

@@ -32,7 +32,7 @@ public class LevelSelectCtrl : MonoBehaviour {
 		nowLevel = Main.Sington().nowLevel;
 		
 		if(bar!=null){
-			bar.SetScrollPercentWithoutEvent((float)(Main.Sington().nowLevel-0)/Main.Sington().TotalLevelCount);
+			bar.SetScrollPercentWithoutEvent((float)Main.Sington().nowLevel/Main.Sington().TotalLevelCount);
 		}
 		
 		if(dotBar!=null){
@@ -69,7 +69,7 @@ public class LevelSelectCtrl : MonoBehaviour {
 		for(int i=levelButtonList.Length-1;i>=0;i--){
 			// Taps are switched off on the trailing lockLevelCount buttons.
 			if(i>=levelButtonList.Length-lockLevelCount){
-				tk2dUIItem uiItem = levelButtonList[i].gameObject.GetComponent<tk2dUIItem>();
+				tk2dUIItem uiItem = levelButtonList[i].GetComponent<tk2dUIItem>();
 				if(uiItem!=null){
 					uiItem.enabled=false;
 				}
@@ -113,7 +113,7 @@ public class LevelSelectCtrl : MonoBehaviour {
 
         if (btn.islock)
         {
-            Dialog.AddInfo(base.gameObject, "LOCKED!\nPlease complete the previous mission first.", string.Empty, 0.2f, true);
+            Dialog.AddInfo(gameObject, "LOCKED!\nPlease complete the previous mission first.", string.Empty, 0.2f, true);
         }
 
 	}

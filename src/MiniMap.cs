@@ -85,12 +85,12 @@ public class MiniMap : MonoBehaviour {
 			player.localPosition = makePositon;
 			player.localEulerAngles = new Vector3(0,0,-policeCar.rotation.eulerAngles.y);
 			// 移动小地图
-			map.transform.localPosition = new Vector3(-(player.localPosition.x),-(player.localPosition.y),map.localPosition.z);
+			map.localPosition = new Vector3(-(player.localPosition.x),-(player.localPosition.y),map.localPosition.z);
 			// The lerp factor is deltaTime, so the map turns about a sixtieth of the remaining
 			// angle per frame at 60 fps and lags the car's turns.
-			mapParent.transform.rotation = Quaternion.Lerp(mapParent.transform.rotation,
+			mapParent.rotation = Quaternion.Lerp(mapParent.rotation,
 			                                               Quaternion.Euler(0,0,policeCar.rotation.eulerAngles.y),
-			                                               Time.deltaTime * 1);
+			                                               Time.deltaTime);
 
 			for(int i = 0 ; i < otherPlayers.Count ; i++)
 			{

@@ -43,8 +43,6 @@ public class NpcCarAI : MonoBehaviour {
 	public GameObject  expoP;
 	public GameObject  breakBody;
 
-	private int fu;
-
 	public float keeptime = 0;
 	// Use this for initialization
 
@@ -62,7 +60,7 @@ public class NpcCarAI : MonoBehaviour {
 		}
 		else
 		{
-			nowTargetNumber = nowTarget.gameObject.GetComponent<CurvySplineSegment>().ControlPointIndex;
+			nowTargetNumber = nowTarget.GetComponent<CurvySplineSegment>().ControlPointIndex;
 		}
 		iscanuse = true;
 	}

@@ -31,15 +31,13 @@ public class RadarPoint
 		// and switched to the edge sprite.
 		if(Vector2.Distance(mapParent.position,radarPoint.position) > maprange)
 		{
-			savePostion = savePostion.normalized * maprange;
-
 			savePostion = radarPoint.position - mapParent.position;
 			savePostion.z = 0;
 			savePostion = savePostion.normalized * maprange;
 			savePostion = mapParent.position + savePostion;
 			radarPoint.position = savePostion;	
 
-			savePostion = radarPoint.transform.localPosition;
+			savePostion = radarPoint.localPosition;
 			// The pinned position is moved back to z -0.1 so the dot stays in front of the map.
 			savePostion.z = -0.1f;
 			radarPoint.localPosition = savePostion;

@@ -19,9 +19,9 @@ public class Shadow : MonoBehaviour {
 		changeAngle.z = 0;
 		transform.eulerAngles = changeAngle;
         
-        changeAngle = transform.parent.transform.position;
+        changeAngle = transform.parent.position;
         // The shadow fades as the car rises: fully dark at zeroy and gone one unit above it.
-        float value = (1 - (changeAngle.y- zeroy)) * 1;
+        float value = 1 - (changeAngle.y- zeroy);
         if (value < 0)
         {
             value = 0;

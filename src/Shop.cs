@@ -2,8 +2,6 @@ using UnityEngine;
 
 public class Shop : MonoBehaviour {
 	
-	public Shop(){}
-	
 	/// <summary>
 	/// One-shot flag. Set it before opening the shop to show items first; Start clears it, so later
 	/// visits open on coins.

@@ -46,12 +46,12 @@ public class SmoothFollow : MonoBehaviour
 	
 	public void SetBlur ()
 	{
-		((BlurEffect)cameraBlur).enabled = true;
+		cameraBlur.enabled = true;
 	}
 	
 	public void SetNoBlur ()
 	{
-		((BlurEffect)cameraBlur).enabled = false;
+		cameraBlur.enabled = false;
 	}
 
 	public void FollowWithLarge (Transform ntarget)
@@ -87,7 +87,7 @@ public class SmoothFollow : MonoBehaviour
 		cameraType = 1;
 		cameraRotateSpeed = speed;
 		target2 = other;
-		HOTween.To (scamera.gameObject.camera, 0.5f, new TweenParms ().Prop ("fieldOfView", 35));
+		HOTween.To (scamera.camera, 0.5f, new TweenParms ().Prop ("fieldOfView", 35));
 		Invoke ("FollowOver", usetime);
 	}
 	
@@ -113,7 +113,7 @@ public class SmoothFollow : MonoBehaviour
 	
 	void FollowOver ()
 	{
-		HOTween.To (scamera.gameObject.camera, 0.5f, new TweenParms ().Prop ("fieldOfView", 68));
+		HOTween.To (scamera.camera, 0.5f, new TweenParms ().Prop ("fieldOfView", 68));
 		cameraType = 0;
 	}
 	public void OnGUI ()
@@ -172,7 +172,7 @@ public class SmoothFollow : MonoBehaviour
 			transform.LookAt (target);
 			// Eases the child camera back to no local rotation, undoing any turn left over from
 			// mode 1.
-			scamera.transform.localRotation = Quaternion.Lerp (scamera.transform.localRotation,Quaternion.Euler (0, 0, 0), cameraRotateSpeed * Time.deltaTime);
+			scamera.localRotation = Quaternion.Lerp (scamera.localRotation,Quaternion.Euler (0, 0, 0), cameraRotateSpeed * Time.deltaTime);
 			
 			if (currentFigure.dectCameraView) {
 				RaycastHit hit;		
@@ -243,8 +243,8 @@ public class SmoothFollow : MonoBehaviour
 			
 			saveangle2 = scamera.rotation;
 			
-			scamera.transform.rotation = saveangle;
-			scamera.transform.rotation = Quaternion.Lerp (scamera.transform.rotation, saveangle2, cameraRotateSpeed * Time.deltaTime);
+			scamera.rotation = saveangle;
+			scamera.rotation = Quaternion.Lerp (scamera.rotation, saveangle2, cameraRotateSpeed * Time.deltaTime);
 			
 		}
 		if (cameraType == 2) {
@@ -289,7 +289,7 @@ public class SmoothFollow : MonoBehaviour
 			transform.LookAt (target);
 			
 			
-			scamera.transform.localRotation = Quaternion.Lerp (scamera.transform.localRotation, Quaternion.Euler (0, 0, 0), cameraRotateSpeed * Time.deltaTime);
+			scamera.localRotation = Quaternion.Lerp (scamera.localRotation, Quaternion.Euler (0, 0, 0), cameraRotateSpeed * Time.deltaTime);
 		}
 	}
 }

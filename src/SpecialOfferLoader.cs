@@ -33,8 +33,8 @@ public class SpecialOfferLoader : MonoBehaviour {
     {
         specialOfferItem = (GameObject)GameObject.Instantiate(specialOfferStoreItemPrefab);
 
-        RectTransform sourceRectTransform = specialOfferItem.gameObject.GetComponent<RectTransform>();
-        RectTransform targetRectTransform = base.gameObject.GetComponent<RectTransform>();
+        RectTransform sourceRectTransform = specialOfferItem.GetComponent<RectTransform>();
+        RectTransform targetRectTransform = gameObject.GetComponent<RectTransform>();
 
         // The new item is passed as the first argument, so it gets parented under this object and
         // takes this object's size, anchors, offsets and pivot.
@@ -49,7 +49,7 @@ public class SpecialOfferLoader : MonoBehaviour {
         // Falls back to an Image on this object; if there is none, nothing is hidden.
         if (loaderImageFrame == null)
         {
-            loaderImageFrame = base.gameObject.GetComponent<Image>();
+            loaderImageFrame = gameObject.GetComponent<Image>();
         }
 
         if (loaderImageFrame != null)

@@ -61,8 +61,6 @@ public class TrafficCube : MonoBehaviour
 
         }
         left = swd;
-
-        swd = new List<RoadData>();
 	}
     /// <summary>
     /// Collects OUT roads from all four sides; a small way goes in only with chance
@@ -72,7 +70,6 @@ public class TrafficCube : MonoBehaviour
     {
         List<CurvySpline> newCanUseWayList = new List<CurvySpline>();
         
-        string SDS=string.Empty;
         for (int i = 0; i < up.Count;i++ )
         {
             // Meeting the car's own road removes the roads already added from this side and stops

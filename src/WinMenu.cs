@@ -121,7 +121,7 @@ public class WinMenu : MonoBehaviour
             UITweenCtrl.SingTon().Show("WinPosition2");
         }
         // The total of both rewards, e.g. 2 new stars at 15000 plus 5000 money shows 35000.
-        totalBouns.Text = string.Empty + (starsRewardValue + (float)rewardvalue);
+        totalBouns.Text = string.Empty + (starsRewardValue + rewardvalue);
          
           
    
