@@ -45,7 +45,7 @@ public class CarSelectButton : MonoBehaviour
 			}
 			// A locked car is drawn black with its lights off. UnLock restores the colour and
 			// fades the lights in.
-			carModelRender.material.SetColor("_Color", new Color(0,0,0,1));
+			carModelRender.material.SetColor("_Color", Color.black);
 			carModelRender.material.SetFloat("_white",0.5f);
 		} 
 	}
@@ -55,7 +55,7 @@ public class CarSelectButton : MonoBehaviour
 		islock = false;
 		// The saved flag is what keeps the car unlocked in later sessions.
 		PlayerPrefs.SetInt (carName, 1);
-		carModelRender.material.SetColor("_Color", new Color(1,1,1,1));
+		carModelRender.material.SetColor("_Color", Color.white);
 		carModelRender.material.SetFloat("_white",0);
 		for(int i = 0; i < carlights.Length; i++)
 		{

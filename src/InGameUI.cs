@@ -43,7 +43,7 @@ public class InGameUI : MonoBehaviour
 		Vector3 pos = uicamera.ScreenToWorldPoint(Camera.main.WorldToScreenPoint(target.position + offset) );
 		// Places the element 100 units in front of the UI camera so it is drawn.
 		pos.z = uicamera.transform.position.z + 100;
-		targetui.rotation = Quaternion.Euler(0, 0, 0);
+		targetui.rotation = Quaternion.identity;
 		targetui.position = pos;
 	}
 	

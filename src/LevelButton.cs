@@ -73,13 +73,13 @@ public class LevelButton : MonoBehaviour {
 		
 		// Stars not yet earned are greyed to half brightness; earned stars keep their tint.
 		if(PlayerPrefs.GetInt("Level"+level+"Star1",0)==0){
-			stars[0].color = new Color(0.5f,0.5f,0.5f,1);
+			stars[0].color = Color.gray;
 		}
 		if(PlayerPrefs.GetInt("Level"+level+"Star2",0)==0){
-			stars[1].color = new Color(0.5f,0.5f,0.5f,1);
+			stars[1].color = Color.gray;
 		}
 		if(PlayerPrefs.GetInt("Level"+level+"Star3",0)==0){
-			stars[2].color = new Color(0.5f,0.5f,0.5f,1);
+			stars[2].color = Color.gray;
 		}
 		
 		if(PlayerPrefs.GetInt("Level"+level+"haswin",0)==1){

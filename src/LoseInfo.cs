@@ -18,7 +18,7 @@ public class LoseInfo : MonoBehaviour
 		this.transform.localScale = new Vector3(1, 0, 1);
 		// The panel opens after 1 second and the text starts typing at 1.3 seconds, once the panel
 		// is fully open.
-		HOTween.To(this.transform, 0.05f, new TweenParms().Prop("localScale", new Vector3(1, 1, 1)).Ease(EaseType.EaseOutExpo).Delay(1));
+		HOTween.To(this.transform, 0.05f, new TweenParms().Prop("localScale", Vector3.one).Ease(EaseType.EaseOutExpo).Delay(1));
 		// Tweening the Text property from "Y" to the full sentence reveals it over 2 seconds like
 		// typing.
 		HOTween.To(txt, 2f, new TweenParms().Prop("Text", "Your police car crashed!").Ease(EaseType.Linear)

@@ -83,8 +83,8 @@ public class MissionCtrl : MonoBehaviour {
 			GameRunCtrl.GetSingle().ui.card.Hide();
 			// Game time starts counting from the end of the intro.
 			GameRunCtrl.GetSingle().gametime = 0;
-			GameRunCtrl.GetSingle().ui.inUI.localScale = new Vector3(1,1,1);
-			GameRunCtrl.GetSingle().ui.pause.localScale = new Vector3(1,1,1);
+			GameRunCtrl.GetSingle().ui.inUI.localScale = Vector3.one;
+			GameRunCtrl.GetSingle().ui.pause.localScale = Vector3.one;
 		}
 	}
 

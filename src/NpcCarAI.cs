@@ -23,7 +23,7 @@ public class NpcCarAI : MonoBehaviour {
 
 	public ChangeColor[] carEffectList;
 
-	private Vector3 point = new Vector3(0,0,0);
+	private Vector3 point = Vector3.zero;
 	public float  scale = 1;
 
 	public TrafficCube nowTrafficCube;

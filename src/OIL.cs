@@ -13,7 +13,7 @@ public class OIL : MonoBehaviour {
 		           );
 
 		HOTween.To(renderer.material, 0.5f,new TweenParms()
-		           .Prop("color", new Color(1,1,1,1))
+		           .Prop("color", Color.white)
 		           .Ease(EaseType.EaseOutExpo)
 		           );
 		Invoke("Over",overTime);

@@ -129,7 +129,7 @@ public class PoliceCar : MonoBehaviour {
 
 	public void PutEMP()
 	{
-		GameObject go = (GameObject)GameObject.Instantiate(EMP,transform.position,Quaternion.Euler(0,0,0));
+		GameObject go = (GameObject)GameObject.Instantiate(EMP,transform.position,Quaternion.identity);
 		go.transform.parent = transform;
 		go.transform.localPosition = Vector3.zero;
 		go.transform.localEulerAngles = Vector3.zero;
@@ -196,7 +196,7 @@ public class PoliceCar : MonoBehaviour {
 
 			GameObject go = (GameObject)GameObject.Instantiate(hitCarEffect,
 			                                                   collision.contacts[0].point,
-			                                                   Quaternion.Euler(0,0,0));
+			                                                   Quaternion.identity);
 
 			go.transform.parent = transform;
 			collision.gameObject.GetComponent<CriminalCar>().HitWithPoliceCar(collision);
@@ -229,7 +229,7 @@ public class PoliceCar : MonoBehaviour {
 
 			GameObject go = (GameObject)GameObject.Instantiate(hitCarEffect,
 			                                                   collision.contacts[0].point,
-			                                                   Quaternion.Euler(0,0,0));
+			                                                   Quaternion.identity);
 			
 			go.transform.parent = transform;
 			
@@ -254,7 +254,7 @@ public class PoliceCar : MonoBehaviour {
 			isInvincible = true;
 			GameObject go = (GameObject)GameObject.Instantiate(hitCarEffect,
 			                                                   collision.contacts[0].point,
-			                                                   Quaternion.Euler(0,0,0));
+			                                                   Quaternion.identity);
 			
 			go.transform.parent = transform;
 			Invoke("ReSetNoInvincible",hitDelayTime);

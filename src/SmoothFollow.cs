@@ -172,7 +172,7 @@ public class SmoothFollow : MonoBehaviour
 			transform.LookAt (target);
 			// Eases the child camera back to no local rotation, undoing any turn left over from
 			// mode 1.
-			scamera.localRotation = Quaternion.Lerp (scamera.localRotation,Quaternion.Euler (0, 0, 0), cameraRotateSpeed * Time.deltaTime);
+			scamera.localRotation = Quaternion.Lerp (scamera.localRotation,Quaternion.identity, cameraRotateSpeed * Time.deltaTime);
 			
 			if (currentFigure.dectCameraView) {
 				RaycastHit hit;		
@@ -289,7 +289,7 @@ public class SmoothFollow : MonoBehaviour
 			transform.LookAt (target);
 			
 			
-			scamera.localRotation = Quaternion.Lerp (scamera.localRotation, Quaternion.Euler (0, 0, 0), cameraRotateSpeed * Time.deltaTime);
+			scamera.localRotation = Quaternion.Lerp (scamera.localRotation, Quaternion.identity, cameraRotateSpeed * Time.deltaTime);
 		}
 	}
 }

@@ -290,7 +290,7 @@ public class TrafficTest : MonoBehaviour
         GameObject temp;
         // The caller's id indexes makeList, so it must be below makeList.Count; that spawn point
         // is then marked as used.
-        temp = (GameObject)Instantiate(criminalCar, makeList[id].transform.position, Quaternion.Euler(0, 0, 0));
+        temp = (GameObject)Instantiate(criminalCar, makeList[id].transform.position, Quaternion.identity);
      
         
   
@@ -353,7 +353,7 @@ public class TrafficTest : MonoBehaviour
         GameObject temp;
         // When sstarget is null this line fails, because the null check only runs in the pooled
         // branch.
-        temp = (GameObject)Instantiate(car[Random.Range(0, car.Length)], sstarget.transform.position, Quaternion.Euler(0, 0, 0));
+        temp = (GameObject)Instantiate(car[Random.Range(0, car.Length)], sstarget.transform.position, Quaternion.identity);
         temp.GetComponent<NpcCarAI>().trafficWay = sstarget.Spline;
         temp.GetComponent<NpcCarAI>().nowTarget = sstarget.transform;
         carList.Add(temp.GetComponent<NpcCarAI>());
@@ -386,7 +386,7 @@ public class TrafficTest : MonoBehaviour
                     Vector3 tempPoint = oldPoint;
                     while (Vector3.Distance(oldPoint, tempPoint) < Vector3.Distance(oldPoint, newPoint))
                     {
-                        GameObject temp = (GameObject)Instantiate(makeCarPoint, tempPoint, Quaternion.Euler(0, 0, 0));
+                        GameObject temp = (GameObject)Instantiate(makeCarPoint, tempPoint, Quaternion.identity);
                         distance += 30;
                         tempPoint = oldPoint+forwd  * distance;
 

@@ -103,7 +103,7 @@ public class WinMenu : MonoBehaviour
         }
         else
         {
-            rewardtxt.transform.parent.localScale = new Vector3(0, 0, 0);
+            rewardtxt.transform.parent.localScale = Vector3.zero;
             UITweenCtrl.SingTon().Show("WinPosition1");
         }
         if (starsRewardValue>0)
@@ -172,7 +172,7 @@ public class WinMenu : MonoBehaviour
             Main.Sington().Play2DSound("start" + stati, 1, 1, 0, 0);
 			stati++;
 			stars[0].color=Color.white;
-			HOTween.To(stars[0],0.1f, new TweenParms().Prop("scale", new Vector3(1,1,1)).Loops(2,LoopType.YoyoInverse));
+			HOTween.To(stars[0],0.1f, new TweenParms().Prop("scale", Vector3.one).Loops(2,LoopType.YoyoInverse));
 		}
 		Invoke("info2",0.8f);
 		
@@ -197,7 +197,7 @@ public class WinMenu : MonoBehaviour
 			
 			stars[1].color=Color.white;
            
-            HOTween.To(stars[1], 0.1f, new TweenParms().Prop("scale", new Vector3(1, 1, 1)).Loops(2, LoopType.YoyoInverse));
+            HOTween.To(stars[1], 0.1f, new TweenParms().Prop("scale", Vector3.one).Loops(2, LoopType.YoyoInverse));
 		}
 		
 		Invoke("info3",0.8f);
@@ -214,7 +214,7 @@ public class WinMenu : MonoBehaviour
 		{
             Main.Sington().Play2DSound("start" + stati, 1, 1, 0, 0);
            
-            HOTween.To(stars[2], 0.1f, new TweenParms().Prop("scale", new Vector3(1, 1, 1)).Loops(2, LoopType.YoyoInverse));
+            HOTween.To(stars[2], 0.1f, new TweenParms().Prop("scale", Vector3.one).Loops(2, LoopType.YoyoInverse));
 			stars[2].color=Color.white;
 		}	
 		
