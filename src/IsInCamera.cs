@@ -5,7 +5,7 @@ public class IsInCamera : MonoBehaviour
 	public bool isRendering = false;
 	
 	private float lastTime = 0;
-	private float curtTime = 0;
+	private float currentTime = 0;
 	
 	void Start () 
 	{
@@ -16,12 +16,12 @@ public class IsInCamera : MonoBehaviour
 	{
 		// OnWillRenderObject runs only while some camera renders this object, so an unchanged
 		// timestamp means it was not drawn since the last Update.
-		isRendering = curtTime != lastTime;
-		lastTime = curtTime;
+		isRendering = currentTime != lastTime;
+		lastTime = currentTime;
 	}
 	
 	void OnWillRenderObject() 
 	{
-		curtTime = Time.time;
+		currentTime = Time.time;
 	}
 }

@@ -21,8 +21,8 @@ public class MiniMap : MonoBehaviour {
 	
 	private bool  isCanUse;
 	
-	private Vector3 savePostion;
-	private Vector3 makePositon;
+	private Vector3 savePosition;
+	private Vector3 makePosition;
 
 	void Start() {
 		GameObject centerObject = GameObject.Find("MapCenter");
@@ -75,14 +75,14 @@ public class MiniMap : MonoBehaviour {
 		{
 			// World X/Z are divided by mapscale into map X/Y; with mapscale 10, an offset of (50,
 			// 0, -20) becomes (5, -2).
-			savePostion = policeCar.position - mapcenter.position;
-			savePostion.x = savePostion.x / mapscale;
-			savePostion.y = savePostion.z / mapscale;
+			savePosition = policeCar.position - mapcenter.position;
+			savePosition.x = savePosition.x / mapscale;
+			savePosition.y = savePosition.z / mapscale;
 			
-			makePositon = savePostion;
+			makePosition = savePosition;
 			// A z of -0.1 draws the dot in front of the map plane.
-			makePositon.z = -0.1f;
-			player.localPosition = makePositon;
+			makePosition.z = -0.1f;
+			player.localPosition = makePosition;
 			player.localEulerAngles = new Vector3(0,0,-policeCar.rotation.eulerAngles.y);
 			// 移动小地图
 			map.localPosition = new Vector3(-(player.localPosition.x),-(player.localPosition.y),map.localPosition.z);

@@ -41,7 +41,7 @@ public class MissionCtrl : MonoBehaviour {
 		if(missionList.Length > 0)
 		{
 			GameRunCtrl.GetSingle().mainCamera.FollowWithLarge(missionList[index].car.transform);
-			GameRunCtrl.GetSingle().ui.card.Show(missionList[index].RetrunInfo(),missionList[index].photoname);
+			GameRunCtrl.GetSingle().ui.card.Show(missionList[index].ReturnInfo(),missionList[index].photoname);
 			// A zero X scale hides the in-game UI and the pause button during the intro; Next
 			// restores both.
 			GameRunCtrl.GetSingle().ui.inUI.localScale = new Vector3(0,1,1);
@@ -70,7 +70,7 @@ public class MissionCtrl : MonoBehaviour {
 		if(index != missionList.Length)
 		{
 			GameRunCtrl.GetSingle().mainCamera.FollowWithLarge(missionList[index].car.transform);
-			GameRunCtrl.GetSingle().ui.card.Show(missionList[index].RetrunInfo(),missionList[index].photoname);
+			GameRunCtrl.GetSingle().ui.card.Show(missionList[index].ReturnInfo(),missionList[index].photoname);
 			index ++;
 			
 			Invoke("Next",5);
@@ -112,7 +112,7 @@ public class MissionData
 
 	public CriminalCar car; 
 
-	public string RetrunInfo()
+	public string ReturnInfo()
 	{
 		string info = "NAME:" + pname +
 		                "\n" +         //换行

@@ -19,7 +19,7 @@ public class NpcCarAI : MonoBehaviour {
 	public int  tightRayDistance = 20;
 	public float  distance;
 
-	private Transform myTransfrom;
+	private Transform myTransform;
 
 	public ChangeColor[] carEffectList;
 
@@ -47,7 +47,7 @@ public class NpcCarAI : MonoBehaviour {
 	// Use this for initialization
 
 	void Start () {
-		myTransfrom = transform;
+		myTransform = transform;
 		// Init is delayed a tenth of a second so the spline and its control points are set up
 		// before they are read.
 		Invoke("Init",0.1f);
@@ -96,9 +96,9 @@ public class NpcCarAI : MonoBehaviour {
 			return;
 		}
 		
-		point = myTransfrom.InverseTransformPoint(nowTarget.position);
+		point = myTransform.InverseTransformPoint(nowTarget.position);
 		
-		distance = Vector2.Distance(new Vector2(myTransfrom.position.x,myTransfrom.position.z),new Vector2(nowTarget.position.x,nowTarget.position.z));
+		distance = Vector2.Distance(new Vector2(myTransform.position.x,myTransform.position.z),new Vector2(nowTarget.position.x,nowTarget.position.z));
 		
 		// The target must lie to the side by more than distance*scale before the car steers; with
 		// scale 1 that is beyond 45 degrees off its nose.
@@ -152,15 +152,15 @@ public class NpcCarAI : MonoBehaviour {
 
 			// Three rays from the front bumper at 0 and plus or minus 30 degrees; only all three
 			// blocked makes the car stop.
-			if(Physics.Raycast(transform.TransformPoint(0,0.7f,1.8f), Quaternion.AngleAxis(0,myTransfrom.up) * myTransfrom.forward, out checkhit, tightRayDistance, raycastLayers))
+			if(Physics.Raycast(transform.TransformPoint(0,0.7f,1.8f), Quaternion.AngleAxis(0,myTransform.up) * myTransform.forward, out checkhit, tightRayDistance, raycastLayers))
 			{
 				block3 = true;
 			}
-			if(Physics.Raycast(myTransfrom.TransformPoint(0,0.7f,1.8f), Quaternion.AngleAxis(30, myTransfrom.up) * myTransfrom.forward, out checkhit, tightRayDistance, raycastLayers))
+			if(Physics.Raycast(myTransform.TransformPoint(0,0.7f,1.8f), Quaternion.AngleAxis(30, myTransform.up) * myTransform.forward, out checkhit, tightRayDistance, raycastLayers))
 			{
 				block2 = true;
 			}
-			if(Physics.Raycast(myTransfrom.TransformPoint(0,0.7f,1.8f), Quaternion.AngleAxis(-30, myTransfrom.up) * myTransfrom.forward, out checkhit, tightRayDistance, raycastLayers))
+			if(Physics.Raycast(myTransform.TransformPoint(0,0.7f,1.8f), Quaternion.AngleAxis(-30, myTransform.up) * myTransform.forward, out checkhit, tightRayDistance, raycastLayers))
 			{
 				block1 = true;
 			}
@@ -194,11 +194,11 @@ public class NpcCarAI : MonoBehaviour {
 
 			if(motoDir != 0)
 			{
-				rigidbody.velocity = myTransfrom.forward * speed * motoDir;
+				rigidbody.velocity = myTransform.forward * speed * motoDir;
 			}
 			if(angleDir != 0)
 			{
-				myTransfrom.Rotate(0, angleDir * Time.deltaTime * 70,0);
+				myTransform.Rotate(0, angleDir * Time.deltaTime * 70,0);
 			}
 
 			// Extra downward force keeps the car on the road after being hit.
@@ -209,21 +209,21 @@ public class NpcCarAI : MonoBehaviour {
 			rigidbody.isKinematic = true;
 			if(motoDir != 0)
 			{
-				myTransfrom.Translate(0,0,speed * motoDir * Time.deltaTime);
+				myTransform.Translate(0,0,speed * motoDir * Time.deltaTime);
 			}
 			if(angleDir != 0)
 			{
-				myTransfrom.Rotate(0, angleDir * Time.deltaTime * 70,0);
+				myTransform.Rotate(0, angleDir * Time.deltaTime * 70,0);
 			}
-			myTransfrom.position = new Vector3(myTransfrom.position.x,0,myTransfrom.position.z);
-			myTransfrom.eulerAngles = new Vector3(0,myTransfrom.eulerAngles.y,0);
+			myTransform.position = new Vector3(myTransform.position.x,0,myTransform.position.z);
+			myTransform.eulerAngles = new Vector3(0,myTransform.eulerAngles.y,0);
 		}
 	}
 
 	public void ResetCar()
 	{
-		myTransfrom.position = new Vector3(myTransfrom.position.x,0,myTransfrom.position.z);
-		myTransfrom.eulerAngles = new Vector3(0,myTransfrom.eulerAngles.y,0);
+		myTransform.position = new Vector3(myTransform.position.x,0,myTransform.position.z);
+		myTransform.eulerAngles = new Vector3(0,myTransform.eulerAngles.y,0);
 		reBacktime = 0;
 	}
 
@@ -295,11 +295,11 @@ public class NpcCarAI : MonoBehaviour {
 			effect.transform.parent = transform;
 			effect.transform.localPosition = new Vector3(0,1.5f,0.7f);
 
-			Invoke("StarExpo",4);
+			Invoke("StartExpo",4);
 		}
 	}
 
-	void StarExpo()
+	void StartExpo()
 	{
 		GameObject effect = (GameObject)GameObject.Instantiate(expoP);
 		effect.transform.position = new Vector3(transform.position.x,0.2f,transform.position.z);

@@ -35,10 +35,10 @@ public class SmoothFollow : MonoBehaviour
 	{
 		// nowalpha is cleared after 0.3 s, so the full-screen overlay in OnGUI stays up until
 		// then.
-		Invoke ("SetNoBlak", 0.3f);
+		Invoke ("SetNoBlack", 0.3f);
 	}
 	
-	void SetNoBlak ()
+	void SetNoBlack ()
 	{
 
 		nowalpha = 0;

@@ -33,12 +33,12 @@ public class SpecialOfferLoader : MonoBehaviour {
     {
         specialOfferItem = (GameObject)GameObject.Instantiate(specialOfferStoreItemPrefab);
 
-        RectTransform sourceRectTransform = specialOfferItem.GetComponent<RectTransform>();
-        RectTransform targetRectTransform = gameObject.GetComponent<RectTransform>();
+        RectTransform itemRectTransform = specialOfferItem.GetComponent<RectTransform>();
+        RectTransform loaderRectTransform = gameObject.GetComponent<RectTransform>();
 
         // The new item is passed as the first argument, so it gets parented under this object and
         // takes this object's size, anchors, offsets and pivot.
-        CopyRectTransformValues(ref sourceRectTransform, ref targetRectTransform);
+        CopyRectTransformValues(ref itemRectTransform, ref loaderRectTransform);
 
         HideLoaderFrame();
     }

@@ -14,53 +14,53 @@ public class TrafficCube : MonoBehaviour
     void Start()
     {
         // Drops entries with no road assigned, so the lookups below can compare road directly.
-        List<RoadData> swd=new List<RoadData>();
+        List<RoadData> withRoad=new List<RoadData>();
         foreach(RoadData rd in up)
         {
             if(rd.road!=null)
             {
-                swd.Add(rd);
+                withRoad.Add(rd);
                 
             }
            
         }
-        up = swd;
+        up = withRoad;
 
-        swd = new List<RoadData>();
+        withRoad = new List<RoadData>();
         foreach (RoadData rd in down)
         {
             if (rd.road != null)
             {
-                swd.Add(rd);
+                withRoad.Add(rd);
 
             }
 
         }
-        down = swd;
+        down = withRoad;
 
-        swd = new List<RoadData>();
+        withRoad = new List<RoadData>();
         foreach (RoadData rd in right)
         {
             if (rd.road != null)
             {
-                swd.Add(rd);
+                withRoad.Add(rd);
 
             }
 
         }
-        right = swd;
+        right = withRoad;
 
-        swd = new List<RoadData>();
+        withRoad = new List<RoadData>();
         foreach (RoadData rd in left)
         {
             if (rd.road != null)
             {
-                swd.Add(rd);
+                withRoad.Add(rd);
 
             }
 
         }
-        left = swd;
+        left = withRoad;
 	}
     /// <summary>
     /// Collects OUT roads from all four sides; a small way goes in only with chance
@@ -233,7 +233,7 @@ public class TrafficTest : MonoBehaviour
 
         if (disableRoadAutoRefresh)
         {
-            DistableAutoRefresh();
+            DisableAutoRefresh();
         }
 
         if (recalucationTrafficCube)
@@ -266,7 +266,7 @@ public class TrafficTest : MonoBehaviour
             roads[i].RefreshImmediately(true, true, false);
         }
     }
-    void DistableAutoRefresh()
+    void DisableAutoRefresh()
     {
         for (int i = 0; i < roads.Length; i++)
         {
@@ -322,7 +322,7 @@ public class TrafficTest : MonoBehaviour
     /// Runs only with probability chance; at maxCars it reuses a pooled car instead of creating a
     /// new one, and does nothing if the pool is empty.
     /// </summary>
-    public void CreatCars(Vector3 f,Vector3 point,CurvySplineSegment sstarget)
+    public void CreatCars(Vector3 forward,Vector3 point,CurvySplineSegment target)
     {
         if (Random.Range(0f, 1f) > chance)
         {
@@ -335,29 +335,29 @@ public class TrafficTest : MonoBehaviour
                 return;
             }
 
-            if(!sstarget)
+            if(!target)
             {
                 return;
             }
             GameObject newCar = nousecar[0];
             nousecar.RemoveAt(0);
             newCar.SetActive(true);
-            newCar.GetComponent<NpcCarAI>().trafficWay = sstarget.Spline;
-            newCar.GetComponent<NpcCarAI>().nowTarget=sstarget.transform;
-            newCar.transform.forward = f;
+            newCar.GetComponent<NpcCarAI>().trafficWay = target.Spline;
+            newCar.GetComponent<NpcCarAI>().nowTarget=target.transform;
+            newCar.transform.forward = forward;
             newCar.transform.position = point;
             newCar.GetComponent<NpcCarAI>().Init();
             newCar.GetComponent<NpcCarAI>().ResetCar();
             return;
         }
         GameObject temp;
-        // When sstarget is null this line fails, because the null check only runs in the pooled
+        // When target is null this line fails, because the null check only runs in the pooled
         // branch.
-        temp = (GameObject)Instantiate(car[Random.Range(0, car.Length)], sstarget.transform.position, Quaternion.identity);
-        temp.GetComponent<NpcCarAI>().trafficWay = sstarget.Spline;
-        temp.GetComponent<NpcCarAI>().nowTarget = sstarget.transform;
+        temp = (GameObject)Instantiate(car[Random.Range(0, car.Length)], target.transform.position, Quaternion.identity);
+        temp.GetComponent<NpcCarAI>().trafficWay = target.Spline;
+        temp.GetComponent<NpcCarAI>().nowTarget = target.transform;
         carList.Add(temp.GetComponent<NpcCarAI>());
-        temp.transform.forward = f;
+        temp.transform.forward = forward;
         temp.transform.position = point;
 
     }
@@ -439,7 +439,7 @@ public class TrafficTest : MonoBehaviour
     public void SearchTrafficCube(CurvySpline targetRoad)
     {
         Transform startPoint = null, endPoint = null;
-        RoadData sdtemp;
+        RoadData roadData;
         for (int i = 0; i < trafficCubeList.Count; i++)
         {
 
@@ -447,19 +447,19 @@ public class TrafficTest : MonoBehaviour
                 // Both ends of the road are tested against every junction; each matching RoadData
                 // is bound to this road.
                 startPoint = targetRoad.FirstVisibleControlPoint.Transform;
-                sdtemp = RaodDataCondition(trafficCubeList[i], startPoint);
-                if (sdtemp != null)
+                roadData = RoadDataCondition(trafficCubeList[i], startPoint);
+                if (roadData != null)
                 {
-                    sdtemp.road = targetRoad;
-                    sdtemp.Init();
+                    roadData.road = targetRoad;
+                    roadData.Init();
                       
                 }
                    endPoint = targetRoad.LastVisibleControlPoint.Transform;
-                   sdtemp = RaodDataCondition(trafficCubeList[i], endPoint);
-                   if (sdtemp != null)
+                   roadData = RoadDataCondition(trafficCubeList[i], endPoint);
+                   if (roadData != null)
                    {
-                       sdtemp.road = targetRoad;
-                        sdtemp.Init();
+                       roadData.road = targetRoad;
+                        roadData.Init();
                        
                    }
 
@@ -469,31 +469,31 @@ public class TrafficTest : MonoBehaviour
     /// <summary>
     /// Searches up, down, left, then right and returns from the first side with a match.
     /// </summary>
-    RoadData RaodDataCondition(TrafficCube targetCube, Transform currentTransform)
+    RoadData RoadDataCondition(TrafficCube targetCube, Transform currentTransform)
     {
         RoadData returnRoadData = null;
         if(returnRoadData==null)
         {
-            returnRoadData = RaodDataCondition(targetCube.up, currentTransform); 
+            returnRoadData = RoadDataCondition(targetCube.up, currentTransform); 
         }
 
         if (returnRoadData == null)
         {
-            returnRoadData = RaodDataCondition(targetCube.down, currentTransform); 
+            returnRoadData = RoadDataCondition(targetCube.down, currentTransform); 
         }
         if (returnRoadData == null)
         {
-            returnRoadData = RaodDataCondition(targetCube.left, currentTransform); 
+            returnRoadData = RoadDataCondition(targetCube.left, currentTransform); 
         }
         if (returnRoadData == null)
         {
-            returnRoadData = RaodDataCondition(targetCube.right, currentTransform); 
+            returnRoadData = RoadDataCondition(targetCube.right, currentTransform); 
         }
 
         return returnRoadData; 
 
     }
-    RoadData RaodDataCondition(List<RoadData> roadDataList, Transform currentTransform)
+    RoadData RoadDataCondition(List<RoadData> roadDataList, Transform currentTransform)
     {
         float distance = 0;
 

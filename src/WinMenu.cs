@@ -25,7 +25,7 @@ public class WinMenu : MonoBehaviour
 
     public int rewardvalue;
     public string info = "T";
-    int stati = 1;
+    int starSoundNumber = 1;
     public int starRward = 15000;
     /// <summary>
     /// Win screen: it records progress, pays first-win and new-star coins, then shows the stats and
@@ -51,7 +51,7 @@ public class WinMenu : MonoBehaviour
 		}
         starsRewardValue = 0;
         newStarsGrade = 0;
-        stati = 1;
+        starSoundNumber = 1;
         // The completion money is paid only on the first win of this level.
         if (PlayerPrefs.GetInt("Level" + Main.Sington().nowLevel + "haswin", 0) == 0)
         {
@@ -167,10 +167,10 @@ public class WinMenu : MonoBehaviour
 		           
 		if(iss[0]==1)
 		{
-            // stati picks the sound for each successive lit star, so the sounds step up with the
-            // count.
-            Main.Sington().Play2DSound("start" + stati, 1, 1, 0, 0);
-			stati++;
+            // starSoundNumber picks the sound for each successive lit star, so the sounds step up
+            // with the count.
+            Main.Sington().Play2DSound("start" + starSoundNumber, 1, 1, 0, 0);
+			starSoundNumber++;
 			stars[0].color=Color.white;
 			HOTween.To(stars[0],0.1f, new TweenParms().Prop("scale", Vector3.one).Loops(2,LoopType.YoyoInverse));
 		}
@@ -191,8 +191,8 @@ public class WinMenu : MonoBehaviour
         HOTween.To(levelinfotxt[2],0.5f, new TweenParms().Prop("Text", info).Ease(EaseType.Linear));      
 		if(iss[1]==1)
 		{
-            Main.Sington().Play2DSound("start" + stati, 1, 1, 0, 0);
-			stati++;
+            Main.Sington().Play2DSound("start" + starSoundNumber, 1, 1, 0, 0);
+			starSoundNumber++;
 			
 			
 			stars[1].color=Color.white;
@@ -212,7 +212,7 @@ public class WinMenu : MonoBehaviour
 		
 		if(iss[2]==1)
 		{
-            Main.Sington().Play2DSound("start" + stati, 1, 1, 0, 0);
+            Main.Sington().Play2DSound("start" + starSoundNumber, 1, 1, 0, 0);
            
             HOTween.To(stars[2], 0.1f, new TweenParms().Prop("scale", Vector3.one).Loops(2, LoopType.YoyoInverse));
 			stars[2].color=Color.white;
