@@ -39,17 +39,17 @@ public class Coins : MonoBehaviour {
 	public static string ToSeparatedNumber(string targetString,int targetSeparatedCount = 3,string targetSeparatedString = ",")
 	{
 		string tempString = targetString;
-		int tempInt = 0;
-		int tempLastIndex = targetString.LastIndexOf (".");
-		if (tempLastIndex == -1) {
-			tempLastIndex = targetString.Length;
+		int digitCount = 0;
+		int pointIndex = targetString.LastIndexOf (".");
+		if (pointIndex == -1) {
+			pointIndex = targetString.Length;
 		}
-		for (int i = tempLastIndex-1; i >= 0; i--) {
+		for (int i = pointIndex-1; i >= 0; i--) {
 
-			tempInt ++;
+			digitCount ++;
 			// i != 0 keeps a separator from being added in front of the first digit. Inserting
 			// works from the right, so the indices still to the left stay valid.
-			if(tempInt % targetSeparatedCount == 0 && tempInt != 0 && i != 0)
+			if(digitCount % targetSeparatedCount == 0 && digitCount != 0 && i != 0)
 			{
 				tempString =  tempString.Insert(i,targetSeparatedString);
 			}
